@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Com.Quavetia.SerialPortBind.ClientLogic;
-using Com.Quavetia.SerialPortBind.ClientModel;
 namespace PDA_Bind
 {
     /// <summary>

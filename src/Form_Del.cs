@@ -1,4 +1,3 @@
-using QUALENEX_Digital;
 using PDA_Bind.interPort;
 using System;
 using System.ComponentModel;

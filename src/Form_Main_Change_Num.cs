@@ -1,4 +1,3 @@
-using QUALENEX_Digital;
 using System;
 using System.ComponentModel;
 using System.Drawing;

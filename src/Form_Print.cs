@@ -1,4 +1,3 @@
-using QUALENEX_Digital;
 using System.Windows.Forms;
 
 namespace PDA_Bind
