@@ -85,6 +85,7 @@ namespace PDA_Bind.Tests
         private readonly Stack<Form> running = new Stack<Form>();
         private int next;
         private bool posted;
+        private Exception failure;
 
         public static Form Top
         {
@@ -197,6 +198,10 @@ namespace PDA_Bind.Tests
                         {
                             action(top);
                         }
+                        catch (Exception e)
+                        {
+                            failure = failure ?? e;
+                        }
                         finally
                         {
                             running.Pop();
@@ -216,6 +221,10 @@ namespace PDA_Bind.Tests
             start.ShowDialog();
             answer.Stop();
             step.Stop();
+            if (failure != null)
+            {
+                throw new Exception("step failed", failure is TargetInvocationException ? failure.InnerException : failure);
+            }
             Assert.Equal(steps.Count, next);
             return Messages;
         }
