@@ -1001,6 +1001,7 @@ namespace PDA_Bind
             this.Load += new System.EventHandler(this.Form_Main_Box_Tray_Load);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Main_Box_Tray_Closing);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Form_Main_Box_Tray_KeyUp);
+            this.Activated += new System.EventHandler(this.Form_Main_Box_Tray_Activated);
             this.ResumeLayout(false);
 
         }

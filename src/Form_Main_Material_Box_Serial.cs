@@ -208,6 +208,7 @@ namespace PDA_Bind
 			this.Load += new System.EventHandler(this.Form_Main_Material_Box_Serial_Load);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Main_Material_Box_Serial_Closing);
 			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Form_Main_Material_Box_Serial_KeyUp);
+			this.Activated += new System.EventHandler(this.Form_Main_Material_Box_Serial_Activated);
 			this.ResumeLayout(false);
 		}
 		#endregion

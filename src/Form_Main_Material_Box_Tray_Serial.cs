@@ -180,6 +180,7 @@ namespace PDA_Bind
                             box_tray_bind.material_sap = bean.material_code;
                             box_tray_bind.num = bean.num;
                             box_tray_bind.is_mix = bean.is_mix;
+                            Public_Fuc.AddBoxToTrayArray(box_tray_array, box_tray_bind);
 
                             ListViewItem lvi = new ListViewItem();
                             lvi.Text = bean.box_code;
@@ -287,8 +288,8 @@ namespace PDA_Bind
                         {
 
                             // The material comparison is made only when this tray already holds
-                            // boxes and items. For the first box, any material is accepted.
-                            if (box_tray_array.Count != 0 && material_tray_array.Count != 0)
+                            // boxes or items. For the first box, any material is accepted.
+                            if (box_tray_array.Count != 0 || material_tray_array.Count != 0)
                             {
                                 if (before_material == mbcb[0].material_code)//箱与箱相同，说明正常
                                 {
@@ -553,8 +554,8 @@ namespace PDA_Bind
                             }
                             temb = true;
                         }
-                        // The caller handles results 0, 1, 3 and 4. Any other result goes on to
-                        // open the box.
+                        // The caller handles results 0, 1, 2, 3 and 4. Any other result goes on
+                        // to open the box.
                         int result2 = this.show_query_box(id);
                         if (result2 == 1)
                         {
@@ -568,9 +569,14 @@ namespace PDA_Bind
                             this.txt_scan.Text = "";
                             return;
                         }
-                        if (result2 == 3)
+                        if (result2 == 2)
                         {
                             System.Windows.Forms.MessageBox.Show("此托盘已满");
+                            this.txt_scan.Text = "";
+                            return;
+                        }
+                        if (result2 == 3)
+                        {
                             this.txt_scan.Text = "";
                             return;
                         }
@@ -883,8 +889,7 @@ namespace PDA_Bind
                 }
                 box_tray_bind.boxcode = m_box_code;
                 box_tray_bind.traycode = m_tray_code;
-                // Unlike the full-box path, this path does not set is_mix on the record, so the
-                // field keeps the value left from the last assignment.
+                box_tray_bind.is_mix = o_mix;
                 box_tray_bind.num = 1;
                 box_tray_bind.material_sap = m_material_code_sap;
                 Public_Fuc.AddBoxToTrayArray(box_tray_array, box_tray_bind);
@@ -1531,6 +1536,7 @@ namespace PDA_Bind
             this.Load += new System.EventHandler(this.Form_Main_Material_Box_Tray_Load);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Main_Material_Box_Tray_Closing);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Form_Main_Material_Box_Tray_KeyUp);
+            this.Activated += new System.EventHandler(this.Form_Main_Material_Box_Tray_Activated);
             this.ResumeLayout(false);
 
         }

@@ -707,6 +707,7 @@ namespace PDA_Bind
                         // num is the per-code quantity taken from the latest material lookup.
                         material_tray_bind.num = num;
                         material_tray_bind.material_sap = m_material_code_sap;
+                        material_tray_bind.is_mix = o_mix;
                         Public_Fuc.AddMaterialToTrayArray(material_tray_array, material_tray_bind);
 
 

@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PDA_Bind.interPort;
+using Xunit;
+
+namespace PDA_Bind.Tests
+{
+    /// <summary>Jobs 2-5: menu 1 (automatic collection), serial J/E labels.</summary>
+    public class CollectSerialTests
+    {
+        const string Tray = "T000000001", Tray2 = "T000000002";
+        const string Box = "B000000000001", Box2 = "B000000000002", Box3 = "B000000000003";
+
+        static string J(int n) { return "J100001" + n.ToString("D13"); }
+
+        /// <summary>The program's way in: menu 1, then the job's key in the collect menu.</summary>
+        static Driver Open(string permission, Keys job)
+        {
+            XLFunctions.permission = new[] { permission };
+            return new Driver().Key(Keys.D1).Key(job);
+        }
+
+        /// <summary>Stores a box as packed before (job 3), as the stand-in would hold it.</summary>
+        static void Pack(Service service, string box, params string[] labels)
+        {
+            Assert.True(service.Proxy.IGetMaterialBox(labels.Select(l => new materialBoxCollectBean
+            {
+                code = l, box_code = box, material_code = l.Substring(1, 6) + "0001", num = 1
+            }).ToArray(), "2100", "admin"));
+        }
+
+        [Fact]
+        public void Job2_TwoFullBoxesFillTheTray_AndTheFullTrayIsRefusedWhenScannedAgain()
+        {
+            using (Service service = new Service())
+            {
+                Driver d = Open("物箱托绑定作业", Keys.D1)
+                    .Scan(Tray).Scan(Box).Scan(J(1)).Scan(J(2)).Scan(J(3))
+                    .Scan(Box2).Scan(J(4)).Scan(J(5)).Scan(J(6))
+                    .Scan(Tray);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功", "上传成功", "此托已满，请扫其他托" }, d.Messages);
+                allCollectionBean q = service.Query(Tray, 3);
+                Assert.Equal(new[] { Box, Box2 }, q.list_btc.Select(r => r.box_code).OrderBy(c => c));
+                Assert.Equal(6, q.list_mbc.Length);
+            }
+        }
+
+        [Fact]
+        public void Job2_BoxOfOtherMaterial_NoEndsQuietly_YesMixesAndF4F3UploadBoxesAsMixed()
+        {
+            using (Service service = new Service())
+            {
+                Pack(service, Box2, "J2000010000000000001");
+                int asked = 0;
+                Driver d = Open("物箱托绑定作业", Keys.D1)
+                    .Scan(Tray).Scan(Box).Scan(J(1)).Scan(J(2)).Scan(J(3))
+                    .Scan(Box2)
+                    .Do(f => Assert.Equal("", Driver.Get<Label>(f, "lb_box_code").Text))
+                    .Scan(Box2).Key(Keys.F4).Key(Keys.F3);
+                d.Answer = text => text == "确认混托？" && asked++ == 0 ? DialogResult.No : DialogResult.Yes;
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "确认混托？", "确认混托？", "上传成功", "上传成功" }, d.Messages);
+                boxTrayCollectBean[] btc = service.Query(Tray, 3).list_btc;
+                Assert.Equal(2, btc.Length);
+                Assert.All(btc, r => Assert.Equal(1, r.is_mix));
+            }
+        }
+
+        [Fact]
+        public void Job3_FullBoxUploadsByItself_F4EndsAnother()
+        {
+            using (Service service = new Service())
+            {
+                Driver d = Open("装箱绑定作业", Keys.D2)
+                    .Scan(Box).Scan(J(1)).Scan(J(2)).Scan("E100001000000000001")
+                    .Scan(Box2).Scan(J(4)).Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(3, service.Query(Box, 2).list_mbc.Length);
+                Assert.Equal(J(4), service.Query(Box2, 2).list_mbc.Single().code);
+            }
+        }
+
+        [Fact]
+        public void Job4_PackedBoxesFillTheTray_BoxOnOtherTrayIsRefused_F4EndsAnother()
+        {
+            using (Service service = new Service())
+            {
+                Pack(service, Box, J(1), J(2), J(3));
+                Pack(service, Box2, J(4));
+                Pack(service, Box3, J(5));
+                Driver d = Open("箱托绑定作业", Keys.D3)
+                    .Scan(Tray).Scan(Box).Scan(Box2)
+                    .Scan(Tray2).Scan(Box).Scan(Box3).Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功", "此箱已与其他托盘绑定", "上传成功" }, d.Messages);
+                Assert.Equal(new[] { Box, Box2 }, service.Query(Tray, 3).list_btc.Select(r => r.box_code).OrderBy(c => c));
+                Assert.Equal(Box3, service.Query(Tray2, 3).list_btc.Single().box_code);
+            }
+        }
+
+        [Fact]
+        public void Job5_SixLabelsFillTheTray_F4EndsAnother()
+        {
+            using (Service service = new Service())
+            {
+                Driver d = Open("物托绑定作业", Keys.D4).Scan(Tray);
+                for (int n = 1; n <= 5; n++)
+                {
+                    d.Scan(J(n));
+                }
+                d.Scan("E100001000000000001").Scan(Tray2).Scan(J(7)).Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(6, service.Query(Tray, 3).list_mtc.Length);
+                Assert.Equal(J(7), service.Query(Tray2, 3).list_mtc.Single().code);
+            }
+        }
+
+        [Fact]
+        public void Job5_BoundAndSplitLabelsAreRefused()
+        {
+            using (Service service = new Service())
+            {
+                Pack(service, Box, J(1));
+                Driver d = Open("物托绑定作业", Keys.D4)
+                    .Scan(Tray).Scan(J(1)).Scan("J1000010000000000ZZ1").Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "该物料条码已被扫描，请扫另外的物料条码", "该物料有分箱码，请扫分箱码" }, d.Messages);
+                Assert.Null(service.Query(Tray, 3).list_mtc);
+            }
+        }
+
+        [Fact]
+        public void Job5_LabelsScannedAfterMixingAreUploadedAsMixed()
+        {
+            using (Service service = new Service())
+            {
+                Driver d = Open("物托绑定作业", Keys.D4)
+                    .Scan(Tray).Scan(J(1)).Scan("J2000010000000000001").Scan(J(2)).Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "确认混托？", "上传成功" }, d.Messages);
+                materialTrayCollectBean[] mtc = service.Query(Tray, 3).list_mtc;
+                Assert.Equal(3, mtc.Length);
+                Assert.All(mtc, r => Assert.Equal(1, r.is_mix));
+            }
+        }
+
+        [Fact]
+        public void ActivatedJobFormsGiveTheScanBoxTheFocus()
+        {
+            foreach (Form form in new Form[] { new Form_Main_Material_Box_Tray_Serial(), new Form_Main_Material_Box_Serial(), new Form_Main_Box_Tray() })
+            {
+                new Driver().Do(f =>
+                {
+                    Driver.Get<Button>(f, "bt_exit").Focus();
+                    typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
+                    Assert.True(Driver.Get<TextBox>(f, "txt_scan").Focused);
+                }).Run(form);
+            }
+        }
+    }
+}
