@@ -39,9 +39,9 @@ namespace PDA_Bind.Tests
                 Driver d = Open("物箱托绑定作业", Keys.D1)
                     .Scan(Tray).Scan(Box).Scan(J(1)).Scan(J(2)).Scan(J(3))
                     .Scan(Box2).Scan(J(4)).Scan(J(5)).Scan(J(6))
-                    .Scan(Tray);
+                    .Scan(Tray).Key(Keys.F3);
                 d.Run(new Form_Menu());
-                Assert.Equal(new[] { "上传成功", "上传成功", "上传成功", "此托已满，请扫其他托" }, d.Messages);
+                Assert.Equal(new[] { "上传成功", "上传成功", "上传成功", "此托已满，请扫其他托", "尚未扫描托盘码" }, d.Messages);
                 allCollectionBean q = service.Query(Tray, 3);
                 Assert.Equal(new[] { Box, Box2 }, q.list_btc.Select(r => r.box_code).OrderBy(c => c));
                 Assert.Equal(6, q.list_mbc.Length);
@@ -55,14 +55,16 @@ namespace PDA_Bind.Tests
             {
                 Pack(service, Box2, "J2000010000000000001");
                 int asked = 0;
+                string opened = null;
                 Driver d = Open("物箱托绑定作业", Keys.D1)
                     .Scan(Tray).Scan(Box).Scan(J(1)).Scan(J(2)).Scan(J(3))
                     .Scan(Box2)
-                    .Do(f => Assert.Equal("", Driver.Get<Label>(f, "lb_box_code").Text))
+                    .Do(f => opened = Driver.Get<Label>(f, "lb_box_code").Text)
                     .Scan(Box2).Key(Keys.F4).Key(Keys.F3);
                 d.Answer = text => text == "确认混托？" && asked++ == 0 ? DialogResult.No : DialogResult.Yes;
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { "上传成功", "确认混托？", "确认混托？", "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal("", opened);
                 boxTrayCollectBean[] btc = service.Query(Tray, 3).list_btc;
                 Assert.Equal(2, btc.Length);
                 Assert.All(btc, r => Assert.Equal(1, r.is_mix));
@@ -154,12 +156,14 @@ namespace PDA_Bind.Tests
         {
             foreach (Form form in new Form[] { new Form_Main_Material_Box_Tray_Serial(), new Form_Main_Material_Box_Serial(), new Form_Main_Box_Tray() })
             {
+                bool focused = false;
                 new Driver().Do(f =>
                 {
                     Driver.Get<Button>(f, "bt_exit").Focus();
                     typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
-                    Assert.True(Driver.Get<TextBox>(f, "txt_scan").Focused);
+                    focused = Driver.Get<TextBox>(f, "txt_scan").Focused;
                 }).Run(form);
+                Assert.True(focused, form.Name);
             }
         }
     }
