@@ -233,6 +233,7 @@ namespace PDA_Bind {
             this.Text = "物箱采集手工";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Load += new System.EventHandler(this.Form_Main_Box_Batch_Load);
+            this.Activated += new System.EventHandler(this.Form_Main_Box_Batch_Activated);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Form_Main_Box_Batch_KeyUp);
             this.ResumeLayout(false);
         }

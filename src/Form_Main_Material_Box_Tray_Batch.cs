@@ -328,6 +328,7 @@ namespace PDA_Bind
             this.Text = "物箱托作业手工";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Load += new System.EventHandler(this.Form_Main_Material_Box_Tray_Batch_Load);
+            this.Activated += new System.EventHandler(this.Form_Main_Material_Box_Tray_Batch_Activated);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Main_Material_Box_Tray_Batch_Closing);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Form_Main_Material_Box_Tray_Batch_KeyUp);
             this.ResumeLayout(false);
@@ -381,8 +382,8 @@ namespace PDA_Bind
                     {
                         // Each loop overwrites the same bind struct, so after the loop only the
                         // last record remains in it. Material-box records are not added to
-                        // material_box_array here. Only the list view and material_tray_array are
-                        // rebuilt from the server.
+                        // material_box_array here. Only the list view, box_tray_array and
+                        // material_tray_array are rebuilt from the server.
                         foreach (materialBoxCollectBean mbc in material_box)
                         {
                             material_box_bind.boxcode = mbc.box_code;
@@ -401,6 +402,7 @@ namespace PDA_Bind
                             box_tray_bind.material_sap = btc.material_code;
                             box_tray_bind.num = btc.num;
                             box_tray_bind.is_mix = btc.is_mix;
+                            Public_Fuc.AddBoxToTrayArray(box_tray_array, box_tray_bind);
                             ListViewItem lvi = new ListViewItem();
                             lvi.Text = btc.box_code;
                             lvi.SubItems.Add(btc.box_num_total.ToString());
@@ -488,12 +490,14 @@ namespace PDA_Bind
 
                     if (material_box != null)
                     {
+                        int box_total = 0;
                         foreach (materialBoxCollectBean mbc in material_box)
                         {
                             material_box_bind.boxcode = mbc.box_code;
                             material_box_bind.material = mbc.code;
                             material_box_bind.material_sap = mbc.material_code;
                             material_box_bind.num = mbc.num;
+                            box_total += mbc.num;
                             Public_Fuc.AddMaterialToBoxArray(material_box_array, material_box_bind);
                         }
                         // before_material is taken from the box's existing content, so the
@@ -503,7 +507,7 @@ namespace PDA_Bind
 
                         //listview中也要新增
                         this.lv_tray_detail.BeginUpdate();
-                        // The box row is moved to the top with the server's num, replacing any
+                        // The box row is moved to the top with the box's total, replacing any
                         // earlier row for the same box code. Only the first matching row is
                         // removed.
                         if (lv_tray_detail.Items.Count > 0)
@@ -521,7 +525,7 @@ namespace PDA_Bind
                             ListViewItem newItem = new ListViewItem();
                             //赋值给Text属性
                             newItem.Text = material_box[0].box_code;
-                            newItem.SubItems.Add(material_box[0].num.ToString());
+                            newItem.SubItems.Add(box_total.ToString());
                             //添加到第一行
                             this.lv_tray_detail.Items.Insert(0, newItem);
                             Public_Fuc.SetFirstRowBgColor2ListView(lv_tray_detail, Color.Yellow);
@@ -530,7 +534,7 @@ namespace PDA_Bind
                         {
                             ListViewItem newItem = new ListViewItem();
                             newItem.Text = material_box[0].box_code;
-                            newItem.SubItems.Add(material_box[0].num.ToString());
+                            newItem.SubItems.Add(box_total.ToString());
                             //添加到第一行
                             this.lv_tray_detail.Items.Insert(0, newItem);
                             Public_Fuc.SetFirstRowBgColor2ListView(lv_tray_detail, Color.Yellow); 

@@ -1287,6 +1287,7 @@ namespace PDA_Bind
             this.Text = "物托采集手工";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Load += new System.EventHandler(this.Form_Main_Tray_Whole_Load);
+            this.Activated += new System.EventHandler(this.Form_Main_Tray_Whole_Activated);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Main_Tray_Whole_Closing);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Form_Main_Tray_Whole_KeyUp);
             this.ResumeLayout(false);
