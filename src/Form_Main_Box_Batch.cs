@@ -159,7 +159,9 @@ namespace PDA_Bind {
 
                     // Loads the server's existing records into the local array. A later upload
                     // resends them together with the new entry.
+                    int box_total = 0;
                     foreach (interPort.materialBoxCollectBean bean in beans) {
+                        box_total += bean.num;
                         material_box_bind.boxcode = bean.box_code;
                         material_box_bind.material = bean.code;
                         material_box_bind.material_sap = bean.material_code;
@@ -179,19 +181,19 @@ namespace PDA_Bind {
                             }
                         }
                         if (isFound && found != null) {
-                            // The displayed quantity comes from the first record only, replacing
-                            // whatever the row showed before.
-                            found.SubItems[1].Text = beans[0].num.ToString();
+                            // The displayed quantity is the box's total, replacing whatever the
+                            // row showed before.
+                            found.SubItems[1].Text = box_total.ToString();
                         } else {
                             ListViewItem newItem = new ListViewItem();
                             newItem.Text = beans[0].box_code;
-                            newItem.SubItems.Add(beans[0].num.ToString());
+                            newItem.SubItems.Add(box_total.ToString());
                             lv_box_detail.Items.Add(newItem);
                         }
                     } else {
                         ListViewItem newItem = new ListViewItem();
                         newItem.Text = beans[0].box_code;
-                        newItem.SubItems.Add(beans[0].num.ToString());
+                        newItem.SubItems.Add(box_total.ToString());
                         lv_box_detail.Items.Add(newItem);
                     }
                     lv_box_detail.EndUpdate();
