@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using PDA_Bind.interPort;
 using Xunit;
@@ -194,13 +193,8 @@ namespace PDA_Bind.Tests
                     Driver d = Open(job[0], Keys.D0 + int.Parse(job[1]))
                         .Do(f => Driver.Get<TextBox>(f, "txt_material_num").Focus())
                         .Scan("T00000000001")
-                        .Do(f =>
-                        {
-                            // The form is activated again when the message box closes; with no
-                            // window manager under Xvfb nothing does that, so it is raised here.
-                            typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
-                            seen.Add(job[0] + Driver.Get<TextBox>(f, "txt_scan").Focused);
-                        });
+                        .Activate()
+                        .Do(f => seen.Add(job[0] + Driver.Get<TextBox>(f, "txt_scan").Focused));
                     d.Run(new Form_Menu());
                     Assert.Equal(new[] { "条码格式不正确" }, d.Messages);
                 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using PDA_Bind.interPort;
 using Xunit;
@@ -157,12 +156,11 @@ namespace PDA_Bind.Tests
             foreach (Form form in new Form[] { new Form_Main_Material_Box_Tray_Serial(), new Form_Main_Material_Box_Serial(), new Form_Main_Box_Tray() })
             {
                 bool focused = false;
-                new Driver().Do(f =>
-                {
-                    Driver.Get<Button>(f, "bt_exit").Focus();
-                    typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
-                    focused = Driver.Get<TextBox>(f, "txt_scan").Focused;
-                }).Run(form);
+                new Driver()
+                    .Do(f => Driver.Get<Button>(f, "bt_exit").Focus())
+                    .Activate()
+                    .Do(f => focused = Driver.Get<TextBox>(f, "txt_scan").Focused)
+                    .Run(form);
                 Assert.True(focused, form.Name);
             }
         }

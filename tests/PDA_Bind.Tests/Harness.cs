@@ -147,6 +147,13 @@ namespace PDA_Bind.Tests
             return Do(f => Raise(f, "OnKeyUp", new KeyEventArgs(key)));
         }
 
+        /// <summary>Activates the top form again, as closing a message box does on a desktop with a
+        /// window manager (under bare Xvfb nothing does).</summary>
+        public Driver Activate()
+        {
+            return Do(f => Raise(f, "OnActivated", EventArgs.Empty));
+        }
+
         /// <summary>Shows the first form modally and runs the steps; returns the messages seen.</summary>
         public List<string> Run(Form start)
         {
