@@ -13,8 +13,9 @@ namespace PDA_Bind
     public class Form_Main_Change_Num : Form
     {
         /// <summary>
-        /// Holds the last code accepted on Enter. It is never cleared after a submit or a failed
-        /// lookup, so a later submit reuses the previous scan until a new code is entered.
+        /// Holds the last code whose count the service returned into txt_num. Each Enter clears it,
+        /// so a refused or unknown scan leaves nothing to submit; it is not cleared after a submit,
+        /// so a later submit reuses that code until a new code is entered.
         /// </summary>
         private string scan_code;
         private Button bt_submit;
@@ -45,7 +46,9 @@ namespace PDA_Bind
         {
             if (e.KeyChar == '\r')
             {
-                scan_code = txt_scan.Text.Trim();
+                // The checks below read this local; the field is set only once the count is shown.
+                string scan_code = txt_scan.Text.Trim();
+                this.scan_code = null;
                 // Seven characters is the floor because Substring(0, 1) below needs a non-empty
                 // string; anything shorter is rejected before the prefix check.
                 if (scan_code.Length < 7)
@@ -124,6 +127,7 @@ namespace PDA_Bind
                 }
                 //赋值
                 txt_num.Text = num.ToString();
+                scan_code = code.Trim();
                 txt_num.Focus();
             }
             catch (Exception)

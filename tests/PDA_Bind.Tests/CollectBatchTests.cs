@@ -166,19 +166,22 @@ namespace PDA_Bind.Tests
             using (Service service = new Service())
             {
                 List<string> seen = new List<string>();
-                string j = "J1000010000000000001";
+                string j = "J1000010000000000001", p = "P200001000000000001";
                 Assert.True(Public_Fuc.UploadMaterialBoxCollection(new[]
                 {
                     new materialBoxCollectBean { code = j, box_code = B1, material_code = "1000010001", num = 1 },
+                    new materialBoxCollectBean { code = p, box_code = B2, material_code = "2000010001", num = 100 },
                 }, "2100", "admin^inner"));
                 Driver d = Open("单品基数修改", Keys.D4).Scan(j)
                     .Do(f => seen.Add(Driver.Get<TextBox>(f, "txt_num").Text))
                     .Type("txt_num", "5").Key(Keys.F4)
-                    .Scan("J1000010000000000002");
+                    .Scan("J1000010000000000002")
+                    .Scan(p).Type("txt_num", "7").Key(Keys.F4);
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { "1" }, seen);
-                Assert.Equal(new[] { "修改成功", "该条码数据库不存在" }, d.Messages);
+                Assert.Equal(new[] { "修改成功", "该条码数据库不存在", "非正确物料条码", "请扫描物料条码" }, d.Messages);
                 Assert.Equal(5, service.Query(j, 1).list_mbc.Single().num);
+                Assert.Equal(100, service.Query(p, 1).list_mbc.Single().num);
             }
         }
 
