@@ -595,17 +595,16 @@ namespace PDA_Bind
                     continue;
                 factoryNames.Items.Add(infoMsg.shortName);
             }
-            // With no login area, the first item is selected, and this throws if every entry was
-            // filtered out. Otherwise the login short area must be in the list, because IndexOf
-            // returning -1 also throws.
+            // With no login area, the first item is selected. A login short area that is not in
+            // the list, or an empty list, selects nothing, and the user picks the area.
             if (XLFunctions.LoginAreaCode == null || XLFunctions.LoginAreaCode == "")
             {
-                factoryNames.SelectedItem = factoryNames.Items[0];
+                factoryNames.SelectedIndex = factoryNames.Items.Count > 0 ? 0 : -1;
             }
             else
             {
                 int index = factoryNames.Items.IndexOf(XLFunctions.LoginShortArea);
-                factoryNames.SelectedItem = factoryNames.Items[index];
+                factoryNames.SelectedIndex = index;
             }
 		}
 		/// <summary>

@@ -35,7 +35,7 @@ namespace PDA_Bind.Tests
                 Assert.Equal(new[] { "bt_exit", "bt_query_menu" }, enabled);
                 Assert.Equal("2100", XLFunctions.LoginAreaCode);
                 Assert.Equal("一厂", XLFunctions.LoginShortArea);
-                Assert.Equal(2, XLFunctions.OfficeInfoList.Count);
+                Assert.Equal(3, XLFunctions.OfficeInfoList.Count);
                 Assert.Equal("2200", XLFunctions.QueryLoginAreaCode("二厂"));
             }
         }

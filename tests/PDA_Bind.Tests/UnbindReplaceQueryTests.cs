@@ -32,12 +32,12 @@ namespace PDA_Bind.Tests
             }, "2100", "admin"));
         }
 
-        /// <summary>The program's way in: log in as admin on the login screen.</summary>
-        private static Driver Login(Service service)
+        /// <summary>The program's way in: log in (as admin) on the login screen.</summary>
+        private static Driver Login(Service service, string user = "admin")
         {
             return new Driver()
                 .Do(f => Service.Use(service.Url))
-                .Type("txt_user", "admin").Type("txt_pwd", "123456").Key(Keys.F1);
+                .Type("txt_user", user).Type("txt_pwd", "123456").Key(Keys.F1);
         }
 
         private static int Count<T>(T[] rows)
@@ -173,6 +173,24 @@ namespace PDA_Bind.Tests
                     .Do(f => Driver.Get<ComboBox>(f, "factoryNames").SelectedIndex = 1).Scan(J1);
                 d.Run(new Form_Login());
                 Assert.Equal(new[] { "无此条码的绑定关系", "无此条码的绑定关系" }, d.Messages);
+            }
+        }
+
+        [Fact]
+        public void QueryOpensForAUserWhoseAreaIsLeftOutOfTheList_AndQueriesOnceAnAreaIsPicked()
+        {
+            using (Service service = new Service())
+            {
+                Bind();
+                Login(service, "hq").Run(new Form_Login());
+                // shown as menu 5 shows it, but on its own, so that a Load that throws fails the test instead of hanging the menu
+                int rows = 0;
+                Driver d = new Driver().Scan(J1)
+                    .Do(f => Driver.Get<ComboBox>(f, "factoryNames").SelectedIndex = 0).Scan(J1)
+                    .Do(f => rows = Driver.Get<ListView>(f, "lv_tray_detail").Items.Count);
+                d.Run(new Form_Query());
+                Assert.Equal(new[] { "未能找到厂区码" }, d.Messages);
+                Assert.Equal(1, rows);
             }
         }
     }
