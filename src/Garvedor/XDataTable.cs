@@ -50,7 +50,7 @@ namespace Garvedor
                 dc.ColumnName = FieldName;
                 // dataType only matters for number columns, and anything other than "int" there
                 // becomes Double. columnType is compared case-sensitively.
-                strDataType = column["dataType"].ToString().ToLower();
+                strDataType = Convert.ToString(column["dataType"]).ToLower();
                 ColunmType = column["columnType"].ToString();
                 if (ColunmType.Equals("string"))
                 {

@@ -30,6 +30,15 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
+        public void DataTableColumnNeedsADataTypeOnlyForNumbers()
+        {
+            Garvedor.XDataTable table = new Garvedor.XDataTable();
+            table.InitDataTable("name\u0003code\u0002columnType\u0003string\u0001name\u0003n\u0002columnType\u0003number\u0002dataType\u0003INT", "A1\u00027");
+            Assert.Equal(typeof(string), table.Columns["code"].DataType);
+            Assert.Equal(7, table.Rows[0]["n"]);
+        }
+
+        [Fact]
         public void MergesAddMaterialQuantitiesAndReplaceBoxQuantity()
         {
             ArrayList boxes = new ArrayList();
