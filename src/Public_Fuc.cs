@@ -955,14 +955,14 @@ namespace PDA_Bind
                 string curExeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
 
                 FileStream lStream = null;
-                // The file is created empty first, so the FileMode.Open below always finds it.
+                // The file is created empty first, so the FileMode.Truncate below always finds it.
                 if (!File.Exists(curExeDir + "\\login.ini"))
                 {
                     lStream = File.Create(curExeDir + "\\login.ini");
                     lStream.Close();
                 }
 
-                lStream = new FileStream(curExeDir + "\\login.ini", FileMode.Open, FileAccess.Write);
+                lStream = new FileStream(curExeDir + "\\login.ini", FileMode.Truncate, FileAccess.Write);
                 StreamWriter sw = new StreamWriter(lStream);
 
                 // One key=value line is written, "lastuser=<name>".
@@ -1033,9 +1033,8 @@ namespace PDA_Bind
             {
                 System.IO.Directory.CreateDirectory(".\\logs\\");
             }
-            // "hh" is the 12-hour clock with no AM/PM marker, so 13:05 and 01:05 are both written
-            // as 01:05.
-            string now = System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+            // "HH" is the 24-hour clock, so 13:05 and 01:05 stay apart.
+            string now = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             if (!File.Exists(curExeDir))
             {
                 // The file is closed straight away so the append stream below can open it.
