@@ -168,15 +168,14 @@ namespace PDA_Bind
                 return;
             }
 
-            if (Public_Fuc.IsNumeric(txt_num.Text) == false)
+            // A number outside Int32 range is refused like any other wrong number.
+            int num;
+            if (Public_Fuc.IsNumeric(txt_num.Text) == false || !int.TryParse(txt_num.Text, out num))
             {
                 MessageBox.Show("请填写正确的数字");
                 txt_num.Focus();
                 return;
             }
-            // IsNumeric has already accepted the text, but int.Parse can still throw on values
-            // outside Int32 range. Nothing here catches that.
-            int num = (int.Parse(txt_num.Text));
             // Counts below 1 are dropped silently, with no message, so zero or a negative entry
             // simply does nothing.
             if (num < 1) return;
