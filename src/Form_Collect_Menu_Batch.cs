@@ -145,24 +145,28 @@ namespace PDA_Bind
         {
             Form_Main_Tray_Whole form_Main_Tray_Whole = new Form_Main_Tray_Whole();
             form_Main_Tray_Whole.ShowDialog();
+            form_Main_Tray_Whole.Dispose();
         }
 
         private void bt_material_box_tray_batch_Click(object sender, EventArgs e)
         {
             Form_Main_Material_Box_Tray_Batch form_Main_Material_Box_Tray_Batch = new Form_Main_Material_Box_Tray_Batch();
             form_Main_Material_Box_Tray_Batch.ShowDialog();
+            form_Main_Material_Box_Tray_Batch.Dispose();
         }
 
         private void bt_box_batch_Click(object sender, EventArgs e)
         {
             Form_Main_Box_Batch form_Main_Box_Batch = new Form_Main_Box_Batch();
             form_Main_Box_Batch.ShowDialog();
+            form_Main_Box_Batch.Dispose();
         }
 
         private void bt_change_num_Click(object sender, EventArgs e)
         {
             Form form_Main_Change_Num = new Form_Main_Change_Num();
             form_Main_Change_Num.ShowDialog();
+            form_Main_Change_Num.Dispose();
         }
         private void bt_exit_Click(object sender, EventArgs e)
         {
@@ -191,6 +195,7 @@ namespace PDA_Bind
             {
                 Form_Main_Material_Box_Tray_Batch form_Main_Material_Box_Tray_Batch = new Form_Main_Material_Box_Tray_Batch();
                 form_Main_Material_Box_Tray_Batch.ShowDialog();
+                form_Main_Material_Box_Tray_Batch.Dispose();
                 return;
             }
 
@@ -198,6 +203,7 @@ namespace PDA_Bind
             {
                 Form_Main_Box_Batch form_Main_Box_Batch = new Form_Main_Box_Batch();
                 form_Main_Box_Batch.ShowDialog();
+                form_Main_Box_Batch.Dispose();
                 return;
             }
 
@@ -205,6 +211,7 @@ namespace PDA_Bind
             {
                 Form_Main_Tray_Whole form_Main_Tray_Whole = new Form_Main_Tray_Whole();
                 form_Main_Tray_Whole.ShowDialog();
+                form_Main_Tray_Whole.Dispose();
                 return;
             }
 
@@ -212,6 +219,7 @@ namespace PDA_Bind
             {
                 Form form_Main_Change_Num = new Form_Main_Change_Num();
                 form_Main_Change_Num.ShowDialog();
+                form_Main_Change_Num.Dispose();
                 return;
             }
         }
