@@ -313,14 +313,13 @@ namespace PDA_Bind
 						}
 					}
 
-					// The box is marked open (0) before the full check, so this happens even when
-					// 4 is returned.
-					new Public_Fuc().set_is_ok(code, 2,0);
+					// A full box keeps its flag; only a box with room is marked open (0) below.
 					
 					if (materialBoxCollectList != null && materialBoxCollectList.Length == box_num)
 					{
 						return 4;
 					}
+					new Public_Fuc().set_is_ok(code, 2,0);
 					return 5;
 				}
 				return 5;

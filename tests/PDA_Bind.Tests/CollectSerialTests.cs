@@ -71,16 +71,17 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job3_FullBoxUploadsByItself_F4EndsAnother()
+        public void Job3_FullBoxUploadsByItself_StaysCompleteWhenScannedAgain_F4EndsAnother()
         {
             using (Service service = new Service())
             {
                 Driver d = Open("装箱绑定作业", Keys.D2)
-                    .Scan(Box).Scan(J(1)).Scan(J(2)).Scan("E100001000000000001")
+                    .Scan(Box).Scan(J(1)).Scan(J(2)).Scan("E100001000000000001").Scan(Box)
                     .Scan(Box2).Scan(J(4)).Key(Keys.F4);
                 d.Run(new Form_Menu());
-                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(new[] { "上传成功", "此箱已满，请扫另一箱", "上传成功" }, d.Messages);
                 Assert.Equal(3, service.Query(Box, 2).list_mbc.Length);
+                Assert.All(service.Query(Box, 2).list_mbc, r => Assert.Equal(1, r.is_ok));
                 Assert.Equal(J(4), service.Query(Box2, 2).list_mbc.Single().code);
             }
         }
