@@ -432,6 +432,7 @@ namespace PDA_Bind
 							MessageBox.Show("网络连接超时/失败");
 							txt_scan.Text = "";
 							txt_scan.Focus();
+							clear_All();
 							return;
 						}
 
@@ -455,6 +456,7 @@ namespace PDA_Bind
 							MessageBox.Show("网络连接超时/失败");
 							txt_scan.Text = "";
 							currentCodeType = "";
+							clear_All();
 							return;
 						}
 						if (currentCodeType == "-1")
@@ -462,6 +464,7 @@ namespace PDA_Bind
 							MessageBox.Show("服务处理异常，联系开发人员");
 							txt_scan.Text = "";
 							currentCodeType = "";
+							clear_All();
 							return;
 						}
 						if (currentCodeType == "0")

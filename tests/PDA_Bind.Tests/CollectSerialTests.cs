@@ -87,6 +87,50 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
+        public void Job3_BoxRescannedAfterItsTypeQueryFailedIsLoadedOnce()
+        {
+            using (Service service = new Service())
+            using (System.Net.HttpListener proxy = new System.Net.HttpListener())
+            {
+                // Passes every call on to the service, but the box-type query and its one retry
+                // fail (503), as on a network fault.
+                System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+                probe.Stop();
+                proxy.Prefixes.Add(url);
+                proxy.Start();
+                int dropped = 0;
+                new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            System.Net.HttpListenerContext c = proxy.GetContext();
+                            byte[] body = new System.IO.BinaryReader(c.Request.InputStream).ReadBytes((int)c.Request.ContentLength64);
+                            System.Net.WebClient w = new System.Net.WebClient();
+                            w.Headers["Content-Type"] = c.Request.ContentType;
+                            w.Headers["SOAPAction"] = c.Request.Headers["SOAPAction"];
+                            bool drop = System.Text.Encoding.UTF8.GetString(body).Contains("IQueryFixedMaterialBoxCodeType") && dropped++ < 2;
+                            byte[] answer = drop ? new byte[0] : w.UploadData(service.Url, body);
+                            c.Response.StatusCode = drop ? 503 : 200;
+                            c.Response.ContentType = drop ? null : w.ResponseHeaders["Content-Type"];
+                            c.Response.Close(answer, false);
+                        }
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true }.Start();
+                Service.Use(url + "interService");
+                Pack(service, Box, J(1));
+                Driver d = Open("装箱绑定作业", Keys.D2).Scan(Box).Scan(Box).Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "网络连接超时/失败", "上传成功" }, d.Messages.Skip(2));
+                Assert.Equal(1, service.Query(Box, 2).list_mbc.Single().num);
+            }
+        }
+
+        [Fact]
         public void Job4_PackedBoxesFillTheTray_BoxOnOtherTrayIsRefused_F4EndsAnother()
         {
             using (Service service = new Service())
