@@ -313,14 +313,13 @@ namespace PDA_Bind
 						}
 					}
 
-					// The box is marked open (0) before the full check, so this happens even when
-					// 4 is returned.
-					new Public_Fuc().set_is_ok(code, 2,0);
+					// A full box keeps its flag; only a box with room is marked open (0) below.
 					
 					if (materialBoxCollectList != null && materialBoxCollectList.Length == box_num)
 					{
 						return 4;
 					}
+					new Public_Fuc().set_is_ok(code, 2,0);
 					return 5;
 				}
 				return 5;
@@ -433,6 +432,7 @@ namespace PDA_Bind
 							MessageBox.Show("网络连接超时/失败");
 							txt_scan.Text = "";
 							txt_scan.Focus();
+							clear_All();
 							return;
 						}
 
@@ -456,6 +456,7 @@ namespace PDA_Bind
 							MessageBox.Show("网络连接超时/失败");
 							txt_scan.Text = "";
 							currentCodeType = "";
+							clear_All();
 							return;
 						}
 						if (currentCodeType == "-1")
@@ -463,6 +464,7 @@ namespace PDA_Bind
 							MessageBox.Show("服务处理异常，联系开发人员");
 							txt_scan.Text = "";
 							currentCodeType = "";
+							clear_All();
 							return;
 						}
 						if (currentCodeType == "0")
