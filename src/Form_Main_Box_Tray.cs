@@ -707,8 +707,8 @@ namespace PDA_Bind
 
         /// <summary>
         /// Ends the current tray by hand; F4 calls this too. A tray with no rows is simply reset.
-        /// Otherwise only the box-tray records are uploaded here. On failure nothing is cleared, so
-        /// the worker can try again.
+        /// Otherwise the three lists are uploaded as when the tray fills. On failure nothing is
+        /// cleared, so the worker can try again.
         /// </summary>
         private void bt_end_tray_button()
         {
@@ -728,7 +728,7 @@ namespace PDA_Bind
                 }
                 else
                 {
-                    if (!upload_box_tray())
+                    if (!(upload_material_box() && upload_box_tray() && upload_material_tray()))
                     {
                         this.txt_scan.Focus();
                         return;

@@ -92,14 +92,17 @@ namespace PDA_Bind.Tests
             {
                 Pack(service, Box, J(1), J(2), J(3));
                 Pack(service, Box2, J(4));
-                Pack(service, Box3, J(5));
+                Pack(service, Box3, "J2000010000000000001");
+                // Tray2 already holds a label bound by job 5; Box3 holds another material, so it mixes Tray2.
+                Assert.True(service.Proxy.IGetMaterialTray(new[] { new materialTrayCollectBean { code = J(5), tray_code = Tray2, material_code = "1000010001", num = 1 } }, "2100", "admin"));
                 Driver d = Open("箱托绑定作业", Keys.D3)
                     .Scan(Tray).Scan(Box).Scan(Box2)
                     .Scan(Tray2).Scan(Box).Scan(Box3).Key(Keys.F4);
                 d.Run(new Form_Menu());
-                Assert.Equal(new[] { "上传成功", "上传成功", "此箱已与其他托盘绑定", "上传成功" }, d.Messages);
+                Assert.Equal(new[] { "上传成功", "上传成功", "此箱已与其他托盘绑定", "确认混托？", "上传成功", "上传成功", "上传成功" }, d.Messages);
                 Assert.Equal(new[] { Box, Box2 }, service.Query(Tray, 3).list_btc.Select(r => r.box_code).OrderBy(c => c));
                 Assert.Equal(Box3, service.Query(Tray2, 3).list_btc.Single().box_code);
+                Assert.Equal(1, service.Query(Tray2, 3).list_mtc.Single().is_mix);
             }
         }
 
