@@ -356,7 +356,10 @@ namespace PDA_Bind
                         else
                         {
                             //取出物料编号，根据物料编号，取出物料信息，显示物料信息并设置托的物料数量
-                            show_material_info(list_mbc[0].code);
+                            if (list_mbc != null)
+                            {
+                                show_material_info(list_mbc[0].code);
+                            }
                             before_material = list_btc[0].material_code;
                         }
                         foreach (interPort.boxTrayCollectBean btc in list_btc)

@@ -154,6 +154,20 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
+        public void Job5_TrayHoldingABoxWithoutLabelsOpens()
+        {
+            using (Service service = new Service())
+            {
+                // Box stands on Tray with no labels in it, as after its labels were unbound (job 10).
+                Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+                Driver d = Open("物托绑定作业", Keys.D4).Scan(Tray).Scan(J(1)).Key(Keys.F4);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(J(1), service.Query(Tray, 3).list_mtc.Single().code);
+            }
+        }
+
+        [Fact]
         public void ActivatedJobFormsGiveTheScanBoxTheFocus()
         {
             foreach (Form form in new Form[] { new Form_Main_Material_Box_Tray_Serial(), new Form_Main_Material_Box_Serial(), new Form_Main_Box_Tray() })
