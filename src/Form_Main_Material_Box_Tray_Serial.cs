@@ -188,8 +188,8 @@ namespace PDA_Bind
                             this.lv_tray_Detail.Items.Add(lvi);
                         }
                         // The first box record decides the mixed state. In the non-mixed branch
-                        // the material info is read from mbcb[0], so that branch relies on mbcb
-                        // being non-null.
+                        // the material info is read from mbcb[0] when the tray's boxes hold items;
+                        // otherwise the next box or item scanned sets it.
                         if (btcb[0].is_mix == 1)
                         {
                             is_mix = true;
@@ -197,7 +197,10 @@ namespace PDA_Bind
                         }
                         else
                         {
-                            this.show_material_info(mbcb[0].code);
+                            if (mbcb != null)
+                            {
+                                this.show_material_info(mbcb[0].code);
+                            }
                             // Resets the box limit that show_material_info just set, because no
                             // box is open yet.
                             this.box_num = 0;

@@ -71,6 +71,21 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
+        public void Job2_TrayHoldingABoxWithoutLabelsOpens()
+        {
+            using (Service service = new Service())
+            {
+                // Box stands on Tray with no labels in it, as after its labels were unbound (job 10).
+                Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+                // An empty Tray2 ended at once leaves the form closable even when Tray cannot open.
+                Driver d = Open("物箱托绑定作业", Keys.D1).Scan(Tray).Scan(Box2).Scan(J(1)).Key(Keys.F4).Scan(Tray2).Key(Keys.F3);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(new[] { Box, Box2 }, service.Query(Tray, 3).list_btc.Select(r => r.box_code).OrderBy(c => c));
+            }
+        }
+
+        [Fact]
         public void Job3_FullBoxUploadsByItself_F4EndsAnother()
         {
             using (Service service = new Service())
