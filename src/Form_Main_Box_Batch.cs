@@ -75,12 +75,15 @@ namespace PDA_Bind {
                 material_box_bind.num = Convert.ToInt32(numText);
                 material_box_bind.material_sap = materialSap;
                 // The entry is queued before the upload because upload_material_box sends the
-                // whole array. The array is emptied only after a successful upload.
+                // whole array. The array is emptied only after a successful upload; a failed one
+                // puts back the array as it was, so submitting again does not add the entry twice.
+                ArrayList queued = (ArrayList)material_box_array.Clone();
                 Public_Fuc.AddMaterialToBoxArray(material_box_array, material_box_bind);
 
                 // The list is updated only after the server accepts the upload, so the screen
                 // never shows unsaved quantities.
                 if (!upload_material_box()) {
+                    material_box_array = queued;
                     txt_scan.Focus();
                     return;
                 }
@@ -427,8 +430,8 @@ namespace PDA_Bind {
                 // The login name is sent with the suffix "^inner" appended.
                 if (Public_Fuc.UploadMaterialBoxCollection(beans, XLFunctions.LoginAreaCode, XLFunctions.LoginName + "^inner")) {
                     MessageBox.Show("上传成功");
-                    // The queue is cleared only on success. After a failure the entries stay and
-                    // are sent again with the next upload.
+                    // The queue is cleared only on success. After a failure the entries queued
+                    // before the submit stay and are sent again with the next upload.
                     material_box_array.Clear();
                     return true;
                 }

@@ -1034,13 +1034,17 @@ namespace PDA_Bind
                 material_box_bind.boxcode = this.m_box_code;
                 material_box_bind.num = System.Convert.ToInt32(this.txt_material_num.Text);
                 material_box_bind.material_sap = m_material_code_sap;
+                ArrayList queued = (ArrayList)material_box_array.Clone();
                 Public_Fuc.AddMaterialToBoxArray(material_box_array, material_box_bind);
 
                 // Material-box bindings are uploaded after every confirmation. Box-tray and
-                // material-tray bindings stay in memory until the tray is full or ended.
+                // material-tray bindings stay in memory until the tray is full or ended. A failed
+                // upload puts back the array as it was, so confirming again does not add the
+                // entry twice.
                 flag = upload_material_box();
                 if (!flag)
                 {
+                    material_box_array = queued;
                     txt_scan.Focus();
                     return;
                 }

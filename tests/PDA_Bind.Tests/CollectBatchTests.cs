@@ -14,6 +14,8 @@ namespace PDA_Bind.Tests
         const string K1 = "K2000010000000000001", K2 = "K2000010000000000002", K3 = "K2000010000000000003";
         const string T1 = "T000000001", T2 = "T000000002";
         const string B1 = "B000000000001", B2 = "B000000000002";
+        const string Dead = "http://127.0.0.1:9/a";
+        static readonly string[] DeadUpload = { Dead + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理", Dead + "服务无法连接，联系相关人员处理", "上传失败" };
 
         /// <summary>The login menu, menu 2, then the job's key, with only that job's permission.</summary>
         static Driver Open(string permission, Keys job)
@@ -62,11 +64,12 @@ namespace PDA_Bind.Tests
             {
                 List<string> seen = new List<string>();
                 Driver d = Open("物箱托绑定作业手工", Keys.D1).Scan(T1).Scan(B1).Scan(K1)
-                    .Do(f => seen.Add(Num(f))).Key(Keys.F3)
+                    .Do(f => seen.Add(Num(f)))
+                    .Do(f => Service.Use(Dead)).Key(Keys.F3).Do(f => Service.Use(service.Url)).Key(Keys.F3)
                     .Scan(B2).Scan(K2);
                 Leave(Quantity(d, "60", Keys.F3)).Run(new Form_Menu());
                 Assert.Equal(new[] { "100" }, seen);
-                Assert.Equal(new[] { "上传成功", "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(DeadUpload.Concat(new[] { "上传成功", "上传成功", "上传成功" }), d.Messages);
                 allCollectionBean tray = service.Query(T1, 3);
                 Assert.Equal(new[] { B1, B2 }, tray.list_btc.Select(r => r.box_code).OrderBy(c => c));
                 Assert.Equal(new[] { 60, 100 }, tray.list_mbc.Select(r => r.num).OrderBy(n => n));
@@ -126,13 +129,13 @@ namespace PDA_Bind.Tests
             {
                 List<string> seen = new List<string>();
                 Driver d = Open("装箱绑定作业手工", Keys.D2).Scan(B1).Scan(K1)
-                    .Do(f => seen.Add(Num(f)));
-                Quantity(d, "40", Keys.F4)
+                    .Do(f => seen.Add(Num(f))).Do(f => Service.Use(Dead));
+                Quantity(d, "40", Keys.F4).Do(f => Service.Use(service.Url)).Key(Keys.F4)
                     .Do(f => seen.Add(Row(f, "lv_box_detail", 0)))
                     .Scan("B000000000099").Scan(K2);
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { "100", B1 + " 40" }, seen);
-                Assert.Equal(new[] { "上传成功", "该箱中不允许装该类型的物料" }, d.Messages);
+                Assert.Equal(DeadUpload.Concat(new[] { "上传成功", "该箱中不允许装该类型的物料" }), d.Messages);
                 materialBoxCollectBean row = service.Query(B1, 2).list_mbc.Single();
                 Assert.Equal(K1 + " 40", row.code + " " + row.num);
                 Assert.Null(service.Query("B000000000099", 2).list_mbc);
