@@ -161,7 +161,9 @@ namespace PDA_Bind {
                     if (!show_material_info(beans[0].code)) return -1;
 
                     // Loads the server's existing records into the local array. A later upload
-                    // resends them together with the new entry.
+                    // resends them together with the new entry. A scan of the box that failed
+                    // after this point left them there already, so the array starts empty.
+                    material_box_array.Clear();
                     int box_total = 0;
                     foreach (interPort.materialBoxCollectBean bean in beans) {
                         box_total += bean.num;

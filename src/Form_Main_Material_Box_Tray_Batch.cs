@@ -490,6 +490,9 @@ namespace PDA_Bind
 
                     if (material_box != null)
                     {
+                        // A scan of the box that failed after this load left its records here
+                        // already, so the array starts empty.
+                        material_box_array.Clear();
                         int box_total = 0;
                         foreach (materialBoxCollectBean mbc in material_box)
                         {

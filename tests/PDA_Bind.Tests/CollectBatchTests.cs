@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using PDA_Bind.interPort;
 using Xunit;
@@ -16,6 +21,60 @@ namespace PDA_Bind.Tests
         const string B1 = "B000000000001", B2 = "B000000000002";
         const string Dead = "http://127.0.0.1:9/a";
         static readonly string[] DeadUpload = { Dead + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理", Dead + "服务无法连接，联系相关人员处理", "上传失败" };
+
+        /// <summary>Points the program at itself and passes its calls on to the stand-in, but drops
+        /// the connection of each call of the operation named in Fail, as a network fault does.</summary>
+        sealed class Relay : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public readonly string Url;
+            public string Fail;
+
+            public Relay(Service service)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+                probe.Stop();
+                listener.Prefixes.Add(prefix);
+                listener.Start();
+                Url = prefix + "interService";
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            HttpListenerContext c = listener.GetContext();
+                            MemoryStream body = new MemoryStream();
+                            c.Request.InputStream.CopyTo(body);
+                            if (Fail != null && Encoding.UTF8.GetString(body.ToArray()).Contains(Fail))
+                            {
+                                c.Response.Abort();
+                                continue;
+                            }
+                            WebClient web = new WebClient();
+                            web.Headers["Content-Type"] = c.Request.ContentType;
+                            web.Headers["SOAPAction"] = c.Request.Headers["SOAPAction"];
+                            byte[] answer = web.UploadData(service.Url, body.ToArray());
+                            c.Response.ContentType = web.ResponseHeaders["Content-Type"];
+                            c.Response.OutputStream.Write(answer, 0, answer.Length);
+                            c.Response.Close();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // Dispose closed the listener.
+                    }
+                }) { IsBackground = true }.Start();
+                Service.Use(Url);
+            }
+
+            public void Dispose()
+            {
+                listener.Close();
+            }
+        }
 
         /// <summary>The login menu, menu 2, then the job's key, with only that job's permission.</summary>
         static Driver Open(string permission, Keys job)
@@ -95,10 +154,14 @@ namespace PDA_Bind.Tests
         public void ReopenedBoxCountsAllItsLabelsAndWrongQuantitiesAreRefused()
         {
             using (Service service = new Service())
+            using (Relay relay = new Relay(service))
             {
                 List<string> seen = new List<string>();
+                string type = "IQueryFixedMaterialBoxCodeType";
+                string[] typeFails = { relay.Url + "无法访问，联系相关人员处理，现将切换到另一个服务", relay.Url + "无法访问，联系相关人员处理", "网络连接超时/失败" };
                 PackBox(service, B1);
-                Driver d = Open("物箱托绑定作业手工", Keys.D1).Scan(T1).Scan(B1)
+                Driver d = Open("物箱托绑定作业手工", Keys.D1).Scan(T1)
+                    .Do(f => relay.Fail = type).Scan(B1).Do(f => relay.Fail = null).Scan(B1)
                     .Do(f => seen.Add(Row(f, "lv_tray_detail", 0)))
                     .Scan(K3).Do(f => seen.Add(Num(f)));
                 Quantity(d, "31", Keys.F3);
@@ -106,18 +169,19 @@ namespace PDA_Bind.Tests
                 Quantity(d, "30", Keys.F3).Key(Keys.F4);
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { B1 + " 70", "30" }, seen);
-                Assert.Equal(new[] { "所填数量大于基数", "数量错误", "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(typeFails.Concat(new[] { "所填数量大于基数", "数量错误", "上传成功", "上传成功" }), d.Messages);
                 Assert.Equal(100, service.Query(B1, 2).list_mbc.Sum(r => r.num));
 
                 // job 7 on a box packed by job 6
                 PackBox(service, B2);
-                d = Open("装箱绑定作业手工", Keys.D2).Scan(B2)
+                d = Open("装箱绑定作业手工", Keys.D2)
+                    .Do(f => relay.Fail = type).Scan(B2).Do(f => relay.Fail = null).Scan(B2)
                     .Do(f => seen.Add(Row(f, "lv_box_detail", 0)))
                     .Scan(K1).Do(f => seen.Add(Num(f)));
                 Quantity(d, "31", Keys.F4);
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { B1 + " 70", "30", B2 + " 70", "30" }, seen);
-                Assert.Equal(new[] { "所填数量大于基数" }, d.Messages);
+                Assert.Equal(typeFails.Concat(new[] { "所填数量大于基数" }), d.Messages);
                 Assert.Equal(70, service.Query(B2, 2).list_mbc.Sum(r => r.num));
             }
         }
