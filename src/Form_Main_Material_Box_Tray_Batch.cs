@@ -417,11 +417,12 @@ namespace PDA_Bind
                         }
                         else
                         {
-                            // This reads material_box[0], but the null check above covers box_tray
-                            // only. A tray whose box-tray records come back without any
-                            // material-box records would index a null array here. The catch below
-                            // would then report it as a network failure.
-                            show_material_info(material_box[0].code);
+                            // A tray whose boxes hold no material-box records shows no material;
+                            // the next material scan sets it.
+                            if (material_box != null)
+                            {
+                                show_material_info(material_box[0].code);
+                            }
                             this.box_num = 0;
                             before_material = box_tray[0].material_code;
                         }

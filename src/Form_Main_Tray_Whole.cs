@@ -149,9 +149,8 @@ namespace PDA_Bind
                             box_tray_bind.is_mix = bt_msg.is_mix;
                             Public_Fuc.AddBoxToTrayArray(box_tray_array, box_tray_bind);
                         }
-                        // Mixed state is read from the first box row. The non-mixed branch reads
-                        // mbcb[0] without checking it, so it relies on material-box rows existing
-                        // whenever box-tray rows do.
+                        // Mixed state is read from the first box row. A pallet whose boxes hold
+                        // no material-box rows shows no material; the next material scan sets it.
                         if (mbtc[0].is_mix == 1)
                         {
                             is_mix = true;
@@ -159,7 +158,10 @@ namespace PDA_Bind
                         }
                         else
                         {
-                            show_material_info(mbcb[0].code);
+                            if (mbcb != null)
+                            {
+                                show_material_info(mbcb[0].code);
+                            }
                             before_material = mbtc[0].material_code;
                         }
                     }

@@ -187,6 +187,29 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
+        public void ATrayWhoseBoxesHoldNoLabelsOpensInJobs6And8()
+        {
+            using (Service service = new Service())
+            {
+                // box rows with no label rows, as unbinding a box's labels (menu 3 > 2) leaves them
+                Assert.True(service.Proxy.IGetBoxTray(new[]
+                {
+                    new boxTrayCollectBean { box_code = B1, tray_code = T1, material_code = "2000010001", num = 1 },
+                    new boxTrayCollectBean { box_code = B2, tray_code = T2, material_code = "2000010001", num = 1 },
+                }, "2100", "admin"));
+                Driver d = Open("物箱托绑定作业手工", Keys.D1).Scan(T1).Scan("B000000000003").Scan(K1);
+                Leave(Quantity(d, "100", Keys.F3)).Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(2, service.Query(T1, 3).list_btc.Length);
+
+                d = Open("物托绑定作业手工", Keys.D3).Scan(T2).Scan(K2);
+                Quantity(d, "50", Keys.F3).Key(Keys.F4).Run(new Form_Menu());
+                Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);
+                Assert.Equal(50, service.Query(T2, 3).list_mtc.Single().num);
+            }
+        }
+
+        [Fact]
         public void Job7PacksALabelQuantityAndRefusesABoxFixedToAnotherMaterial()
         {
             using (Service service = new Service())
