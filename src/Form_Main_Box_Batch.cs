@@ -75,12 +75,15 @@ namespace PDA_Bind {
                 material_box_bind.num = Convert.ToInt32(numText);
                 material_box_bind.material_sap = materialSap;
                 // The entry is queued before the upload because upload_material_box sends the
-                // whole array. The array is emptied only after a successful upload.
+                // whole array. The array is emptied only after a successful upload; a failed one
+                // puts back the array as it was, so submitting again does not add the entry twice.
+                ArrayList queued = (ArrayList)material_box_array.Clone();
                 Public_Fuc.AddMaterialToBoxArray(material_box_array, material_box_bind);
 
                 // The list is updated only after the server accepts the upload, so the screen
                 // never shows unsaved quantities.
                 if (!upload_material_box()) {
+                    material_box_array = queued;
                     txt_scan.Focus();
                     return;
                 }
@@ -158,7 +161,9 @@ namespace PDA_Bind {
                     if (!show_material_info(beans[0].code)) return -1;
 
                     // Loads the server's existing records into the local array. A later upload
-                    // resends them together with the new entry.
+                    // resends them together with the new entry. A scan of the box that failed
+                    // after this point left them there already, so the array starts empty.
+                    material_box_array.Clear();
                     int box_total = 0;
                     foreach (interPort.materialBoxCollectBean bean in beans) {
                         box_total += bean.num;
@@ -427,8 +432,8 @@ namespace PDA_Bind {
                 // The login name is sent with the suffix "^inner" appended.
                 if (Public_Fuc.UploadMaterialBoxCollection(beans, XLFunctions.LoginAreaCode, XLFunctions.LoginName + "^inner")) {
                     MessageBox.Show("上传成功");
-                    // The queue is cleared only on success. After a failure the entries stay and
-                    // are sent again with the next upload.
+                    // The queue is cleared only on success. After a failure the entries queued
+                    // before the submit stay and are sent again with the next upload.
                     material_box_array.Clear();
                     return true;
                 }

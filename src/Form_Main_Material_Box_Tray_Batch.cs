@@ -417,11 +417,12 @@ namespace PDA_Bind
                         }
                         else
                         {
-                            // This reads material_box[0], but the null check above covers box_tray
-                            // only. A tray whose box-tray records come back without any
-                            // material-box records would index a null array here. The catch below
-                            // would then report it as a network failure.
-                            show_material_info(material_box[0].code);
+                            // A tray whose boxes hold no material-box records shows no material;
+                            // the next material scan sets it.
+                            if (material_box != null)
+                            {
+                                show_material_info(material_box[0].code);
+                            }
                             this.box_num = 0;
                             before_material = box_tray[0].material_code;
                         }
@@ -490,6 +491,9 @@ namespace PDA_Bind
 
                     if (material_box != null)
                     {
+                        // A scan of the box that failed after this load left its records here
+                        // already, so the array starts empty.
+                        material_box_array.Clear();
                         int box_total = 0;
                         foreach (materialBoxCollectBean mbc in material_box)
                         {
@@ -1034,13 +1038,17 @@ namespace PDA_Bind
                 material_box_bind.boxcode = this.m_box_code;
                 material_box_bind.num = System.Convert.ToInt32(this.txt_material_num.Text);
                 material_box_bind.material_sap = m_material_code_sap;
+                ArrayList queued = (ArrayList)material_box_array.Clone();
                 Public_Fuc.AddMaterialToBoxArray(material_box_array, material_box_bind);
 
                 // Material-box bindings are uploaded after every confirmation. Box-tray and
-                // material-tray bindings stay in memory until the tray is full or ended.
+                // material-tray bindings stay in memory until the tray is full or ended. A failed
+                // upload puts back the array as it was, so confirming again does not add the
+                // entry twice.
                 flag = upload_material_box();
                 if (!flag)
                 {
+                    material_box_array = queued;
                     txt_scan.Focus();
                     return;
                 }
