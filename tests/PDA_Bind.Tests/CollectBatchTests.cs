@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using PDA_Bind.interPort;
 using Xunit;
@@ -21,60 +16,6 @@ namespace PDA_Bind.Tests
         const string B1 = "B000000000001", B2 = "B000000000002";
         const string Dead = "http://127.0.0.1:9/a";
         static readonly string[] DeadUpload = { Dead + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理", Dead + "服务无法连接，联系相关人员处理", "上传失败" };
-
-        /// <summary>Points the program at itself and passes its calls on to the stand-in, but drops
-        /// the connection of each call of the operation named in Fail, as a network fault does.</summary>
-        sealed class Relay : IDisposable
-        {
-            readonly HttpListener listener = new HttpListener();
-            public readonly string Url;
-            public string Fail;
-
-            public Relay(Service service)
-            {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-                probe.Stop();
-                listener.Prefixes.Add(prefix);
-                listener.Start();
-                Url = prefix + "interService";
-                new Thread(() =>
-                {
-                    try
-                    {
-                        while (true)
-                        {
-                            HttpListenerContext c = listener.GetContext();
-                            MemoryStream body = new MemoryStream();
-                            c.Request.InputStream.CopyTo(body);
-                            if (Fail != null && Encoding.UTF8.GetString(body.ToArray()).Contains(Fail))
-                            {
-                                c.Response.Abort();
-                                continue;
-                            }
-                            WebClient web = new WebClient();
-                            web.Headers["Content-Type"] = c.Request.ContentType;
-                            web.Headers["SOAPAction"] = c.Request.Headers["SOAPAction"];
-                            byte[] answer = web.UploadData(service.Url, body.ToArray());
-                            c.Response.ContentType = web.ResponseHeaders["Content-Type"];
-                            c.Response.OutputStream.Write(answer, 0, answer.Length);
-                            c.Response.Close();
-                        }
-                    }
-                    catch (Exception)
-                    {
-                        // Dispose closed the listener.
-                    }
-                }) { IsBackground = true }.Start();
-                Service.Use(Url);
-            }
-
-            public void Dispose()
-            {
-                listener.Close();
-            }
-        }
 
         /// <summary>The login menu, menu 2, then the job's key, with only that job's permission.</summary>
         static Driver Open(string permission, Keys job)

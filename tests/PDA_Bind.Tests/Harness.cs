@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using PDA_Bind.interPort;
 using Xunit;
@@ -67,6 +68,60 @@ namespace PDA_Bind.Tests
         {
             process.Kill();
             process.WaitForExit();
+        }
+    }
+
+    /// <summary>Points the program at itself and passes its calls on to the stand-in, but drops
+    /// the connection of each call of the operation named in Fail, as a network fault does.</summary>
+    public sealed class Relay : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        public readonly string Url;
+        public string Fail;
+
+        public Relay(Service service)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            Url = prefix + "interService";
+            new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c = listener.GetContext();
+                        MemoryStream body = new MemoryStream();
+                        c.Request.InputStream.CopyTo(body);
+                        if (Fail != null && Encoding.UTF8.GetString(body.ToArray()).Contains(Fail))
+                        {
+                            c.Response.Abort();
+                            continue;
+                        }
+                        WebClient web = new WebClient();
+                        web.Headers["Content-Type"] = c.Request.ContentType;
+                        web.Headers["SOAPAction"] = c.Request.Headers["SOAPAction"];
+                        byte[] answer = web.UploadData(service.Url, body.ToArray());
+                        c.Response.ContentType = web.ResponseHeaders["Content-Type"];
+                        c.Response.OutputStream.Write(answer, 0, answer.Length);
+                        c.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // Dispose closed the listener.
+                }
+            }) { IsBackground = true }.Start();
+            Service.Use(Url);
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
         }
     }
 

@@ -177,20 +177,21 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void QueryOpensForAUserWhoseAreaIsLeftOutOfTheList_AndQueriesOnceAnAreaIsPicked()
+        public void QueryOpensWithNoAreaForAUserWhoseAreaIsLeftOutOfTheList_AndQueriesOnceOneIsPicked()
         {
             using (Service service = new Service())
             {
                 Bind();
                 Login(service, "hq").Run(new Form_Login());
                 // shown as menu 5 shows it, but on its own, so that a Load that throws fails the test instead of hanging the menu
-                int rows = 0;
-                Driver d = new Driver().Scan(J1)
+                int picked = 0, rows = 0;
+                Driver d = new Driver()
+                    .Do(f => picked = Driver.Get<ComboBox>(f, "factoryNames").SelectedIndex)
                     .Do(f => Driver.Get<ComboBox>(f, "factoryNames").SelectedIndex = 0).Scan(J1)
                     .Do(f => rows = Driver.Get<ListView>(f, "lv_tray_detail").Items.Count);
                 d.Run(new Form_Query());
-                Assert.Equal(new[] { "未能找到厂区码" }, d.Messages);
-                Assert.Equal(1, rows);
+                Assert.Empty(d.Messages);
+                Assert.Equal(new[] { -1, 1 }, new[] { picked, rows });
             }
         }
     }
