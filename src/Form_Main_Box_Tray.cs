@@ -147,11 +147,11 @@ namespace PDA_Bind
                            bool bool_show_q_tray = this.show_query_tray(scan_str);
                             if (bool_show_q_tray)
                             {
-                                // A tray is accepted if the server returned no boxes for it, or
-                                // fewer boxes than its capacity. Example: capacity 20 with 20 rows
-                                // loaded goes to the else branch, so the tray is cleared and
-                                // refused.
-                                if (tray_num > lv_tray_detail.Items.Count||0 == lv_tray_detail.Items.Count)
+                                // A tray is accepted if the server returned no boxes for it,
+                                // fewer boxes than its capacity, or boxes with no labels to read
+                                // the capacity from (0). Example: capacity 20 with 20 rows loaded
+                                // goes to the else branch, so the tray is cleared and refused.
+                                if (tray_num > lv_tray_detail.Items.Count||0 == lv_tray_detail.Items.Count||0 == tray_num)
                                 {
                                     this.lb_tray_code.Text = scan_str;
                                     m_tray_code = scan_str;
@@ -324,7 +324,8 @@ namespace PDA_Bind
                         }
                         // The first box record decides the mix state for the whole tray. If the
                         // tray is not mixed, the material shown and compared against later is the
-                        // first record's material.
+                        // first record's material; when its boxes hold no labels, the next box
+                        // scanned shows it and sets the capacity.
                         if (btcollectbean[0].is_mix == 1)
                         {
                             is_mix = true;
@@ -332,7 +333,10 @@ namespace PDA_Bind
                         }
                         else
                         {
-                            show_material_info(mbcollectbean[0].code);
+                            if (mbcollectbean != null)
+                            {
+                                show_material_info(mbcollectbean[0].code);
+                            }
                             box_num = 0;
                             before_material = btcollectbean[0].material_code;
                         }

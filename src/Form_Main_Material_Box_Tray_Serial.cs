@@ -261,6 +261,10 @@ namespace PDA_Bind
 
             try
             {
+                // A box is scanned only while none is open. A scan that failed after this load
+                // left its items listed and queued, so both start empty.
+                this.lv_box_detail.Items.Clear();
+                material_box_array.Clear();
                 allBean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
                 interPort.materialBoxCollectBean[] mbcb = allBean.list_mbc;
                 interPort.materialTrayCollectBean[] mtcb = allBean.list_mtc;

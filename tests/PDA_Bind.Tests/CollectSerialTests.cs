@@ -102,45 +102,22 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job3_BoxRescannedAfterItsTypeQueryFailedIsLoadedOnce()
+        public void Jobs3And2_BoxRescannedAfterItsTypeQueryFailedIsLoadedOnce()
         {
             using (Service service = new Service())
-            using (System.Net.HttpListener proxy = new System.Net.HttpListener())
+            using (Relay relay = new Relay(service))
             {
-                // Passes every call on to the service, but the box-type query and its one retry
-                // fail (503), as on a network fault.
-                System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                probe.Start();
-                string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
-                probe.Stop();
-                proxy.Prefixes.Add(url);
-                proxy.Start();
-                int dropped = 0;
-                new System.Threading.Thread(() =>
-                {
-                    try
-                    {
-                        while (true)
-                        {
-                            System.Net.HttpListenerContext c = proxy.GetContext();
-                            byte[] body = new System.IO.BinaryReader(c.Request.InputStream).ReadBytes((int)c.Request.ContentLength64);
-                            System.Net.WebClient w = new System.Net.WebClient();
-                            w.Headers["Content-Type"] = c.Request.ContentType;
-                            w.Headers["SOAPAction"] = c.Request.Headers["SOAPAction"];
-                            bool drop = System.Text.Encoding.UTF8.GetString(body).Contains("IQueryFixedMaterialBoxCodeType") && dropped++ < 2;
-                            byte[] answer = drop ? new byte[0] : w.UploadData(service.Url, body);
-                            c.Response.StatusCode = drop ? 503 : 200;
-                            c.Response.ContentType = drop ? null : w.ResponseHeaders["Content-Type"];
-                            c.Response.Close(answer, false);
-                        }
-                    }
-                    catch (Exception) { }
-                }) { IsBackground = true }.Start();
-                Service.Use(url + "interService");
                 Pack(service, Box, J(1));
-                Driver d = Open("装箱绑定作业", Keys.D2).Scan(Box).Scan(Box).Key(Keys.F4);
+                Driver d = Open("装箱绑定作业", Keys.D2)
+                    .Do(f => relay.Fail = "IQueryFixedMaterialBoxCodeType").Scan(Box).Do(f => relay.Fail = null).Scan(Box).Key(Keys.F4);
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { "网络连接超时/失败", "上传成功" }, d.Messages.Skip(2));
+                Assert.Equal(1, service.Query(Box, 2).list_mbc.Single().num);
+
+                d = Open("物箱托绑定作业", Keys.D1).Scan(Tray)
+                    .Do(f => relay.Fail = "IQueryFixedMaterialBoxCodeType").Scan(Box).Do(f => relay.Fail = null).Scan(Box).Key(Keys.F4).Key(Keys.F3);
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { "网络连接超时/失败", "上传成功", "上传成功" }, d.Messages.Skip(2));
                 Assert.Equal(1, service.Query(Box, 2).list_mbc.Single().num);
             }
         }
@@ -163,6 +140,22 @@ namespace PDA_Bind.Tests
                 Assert.Equal(new[] { Box, Box2 }, service.Query(Tray, 3).list_btc.Select(r => r.box_code).OrderBy(c => c));
                 Assert.Equal(Box3, service.Query(Tray2, 3).list_btc.Single().box_code);
                 Assert.Equal(1, service.Query(Tray2, 3).list_mtc.Single().is_mix);
+            }
+        }
+
+        [Fact]
+        public void Job4_TrayHoldingABoxWithoutLabelsOpens()
+        {
+            using (Service service = new Service())
+            {
+                // Box stands on Tray with no labels in it, as after its labels were unbound (job 10).
+                Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+                Pack(service, Box2, J(1));
+                // The list is emptied at the end, so that a tray that failed to open still lets the form close.
+                Driver d = Open("箱托绑定作业", Keys.D3).Scan(Tray).Scan(Box2).Key(Keys.F4)
+                    .Do(f => Driver.Get<ListView>(f, "lv_tray_detail").Items.Clear());
+                d.Run(new Form_Menu());
+                Assert.Equal(new[] { Box, Box2 }, service.Query(Tray, 3).list_btc.Select(r => r.box_code).OrderBy(c => c));
             }
         }
 
