@@ -44,14 +44,15 @@ namespace PDA_Bind {
                     txt_scan.Text = "";
                     return;
                 }
-                if (!Public_Fuc.IsNumeric(numText)) {
+                // A number outside Int32 range is refused like any other wrong number.
+                int total;
+                if (!Public_Fuc.IsNumeric(numText) || !int.TryParse(numText.Trim(), out total)) {
                     MessageBox.Show("请填写正确的数字");
                     txt_material_num.Focus();
                     return;
                 }
                 // A negative quantity is silently ignored. Text like "00" is not caught by the "0"
                 // check above and arrives here as zero.
-                int total = int.Parse(numText.Trim());
                 if (total < 0) return;
                 int packageNum = int.Parse(lb_package_num.Text.Trim());
                 // Adds the quantity already shown for this box, so the limit applies to the box's

@@ -987,7 +987,9 @@ namespace PDA_Bind
             }
             if (this.order == 3)
             {
-                bool flag = Public_Fuc.IsNumeric(txt_material_num.Text);
+                // A number outside Int32 range is refused like any other wrong number.
+                int input = 0;
+                bool flag = Public_Fuc.IsNumeric(txt_material_num.Text) && int.TryParse(txt_material_num.Text.Trim(), out input);
                 if (!flag)
                 {
                     MessageBox.Show("数量错误");
@@ -1007,8 +1009,6 @@ namespace PDA_Bind
                         packed_amount += int.Parse(lvi.SubItems[1].Text);
                     }
                 }
-
-                int input = int.Parse(txt_material_num.Text.Trim());
 
                 if (input < 1)
                 {
