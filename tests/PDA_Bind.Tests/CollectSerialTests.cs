@@ -30,6 +30,12 @@ namespace PDA_Bind.Tests
             }).ToArray(), "2100", "admin"));
         }
 
+        /// <summary>Stands Box on Tray with no labels in it, as unbinding its labels (job 10) leaves it.</summary>
+        static void EmptyBoxOnTray(Service service)
+        {
+            Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+        }
+
         [Fact]
         public void Job2_TwoFullBoxesFillTheTray_AndTheFullTrayIsRefusedWhenScannedAgain()
         {
@@ -75,8 +81,7 @@ namespace PDA_Bind.Tests
         {
             using (Service service = new Service())
             {
-                // Box stands on Tray with no labels in it, as after its labels were unbound (job 10).
-                Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+                EmptyBoxOnTray(service);
                 // An empty Tray2 ended at once leaves the form closable even when Tray cannot open.
                 Driver d = Open("物箱托绑定作业", Keys.D1).Scan(Tray).Scan(Box2).Scan(J(1)).Key(Keys.F4).Scan(Tray2).Key(Keys.F3);
                 d.Run(new Form_Menu());
@@ -148,8 +153,7 @@ namespace PDA_Bind.Tests
         {
             using (Service service = new Service())
             {
-                // Box stands on Tray with no labels in it, as after its labels were unbound (job 10).
-                Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+                EmptyBoxOnTray(service);
                 Pack(service, Box2, J(1));
                 // The list is emptied at the end, so that a tray that failed to open still lets the form close.
                 Driver d = Open("箱托绑定作业", Keys.D3).Scan(Tray).Scan(Box2).Key(Keys.F4)
@@ -211,8 +215,7 @@ namespace PDA_Bind.Tests
         {
             using (Service service = new Service())
             {
-                // Box stands on Tray with no labels in it, as after its labels were unbound (job 10).
-                Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
+                EmptyBoxOnTray(service);
                 Driver d = Open("物托绑定作业", Keys.D4).Scan(Tray).Scan(J(1)).Key(Keys.F4);
                 d.Run(new Form_Menu());
                 Assert.Equal(new[] { "上传成功", "上传成功" }, d.Messages);

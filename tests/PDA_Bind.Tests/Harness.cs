@@ -26,10 +26,7 @@ namespace PDA_Bind.Tests
 
         public Service()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             string config = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                 "../../../../../stubs/MesService/bin", config, "net48/MesService.exe"));
@@ -44,6 +41,16 @@ namespace PDA_Bind.Tests
             Use(Url);
             XLFunctions.LoginName = "admin";
             XLFunctions.LoginAreaCode = "2100";
+        }
+
+        /// <summary>A loopback port that nothing listens on now.</summary>
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         /// <summary>Points the program's fail-over list at these addresses, in order.</summary>
@@ -81,10 +88,7 @@ namespace PDA_Bind.Tests
 
         public Relay(Service service)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            string prefix = "http://127.0.0.1:" + Service.FreePort() + "/";
             listener.Prefixes.Add(prefix);
             listener.Start();
             Url = prefix + "interService";
