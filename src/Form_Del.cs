@@ -17,7 +17,7 @@ namespace PDA_Bind
         /// </summary>
         private Label label1;
         private Label lb_code;
-        private TextBox txt_sacn;
+        private TextBox txt_scan;
         private Button bt_exit;
         private IContainer components = null;
         /// <summary>
@@ -82,7 +82,7 @@ namespace PDA_Bind
 
         private void Form_Del_Load(object sender, EventArgs e)
         {
-            txt_sacn.Focus();
+            txt_scan.Focus();
         }
 
         /// <summary>
@@ -94,35 +94,35 @@ namespace PDA_Bind
         {
             if (e.KeyChar == '\r')
             {
-                string code = txt_sacn.Text.Trim();
+                string code = txt_scan.Text.Trim();
                 // The label shows the untrimmed input, and it stays visible after the text box is
                 // cleared at the end.
-                lb_code.Text = txt_sacn.Text;
+                lb_code.Text = txt_scan.Text;
                 // Seven characters minimum keeps Substring(0, 1) valid in every later prefix test.
                 if (code.Length < 7)
                 {
                     MessageBox.Show("未扫描条码或条码异常");
-                    txt_sacn.Text = "";
+                    txt_scan.Text = "";
                     return;
                 }
 
                 if (!XLFunctions.SatisfyIdentifierLength(code.Trim()))
                 {
                     MessageBox.Show("条码格式不正确");
-                    txt_sacn.Text = "";
+                    txt_scan.Text = "";
                     return;
                 }
                 //是否存在非法字符
                 if (!Public_Fuc.ISNumDigit(code))
                 {
                     MessageBox.Show("条码有非法字符");
-                    txt_sacn.Text = "";
+                    txt_scan.Text = "";
                     return;
                 }
                 if (forbid_material.IndexOf(code.Substring(0, 1)) > -1)
                 {
                     MessageBox.Show("型号批次管控条码不允许解绑");
-                    txt_sacn.Text = "";
+                    txt_scan.Text = "";
                     return;
                 }
                 //解除绑定关系
@@ -371,10 +371,10 @@ namespace PDA_Bind
                 }
 
                 //清除数据
-                txt_sacn.Text = "";
+                txt_scan.Text = "";
                 // The box is cleared after every Enter press that passes validation, whatever the
                 // outcome or the confirmation answer, so the next scan starts empty.
-                txt_sacn.Focus();
+                txt_scan.Focus();
             }
         }
 
@@ -384,8 +384,8 @@ namespace PDA_Bind
         private void clear()
         {
             lb_code.Text = "";
-            txt_sacn.Text = "";
-            txt_sacn.Focus();
+            txt_scan.Text = "";
+            txt_scan.Focus();
         }
 
         private void bt_exit_Click(object sender, EventArgs e)
@@ -395,7 +395,7 @@ namespace PDA_Bind
 
         private void Form_Del_Activated(object sender, EventArgs e)
         {
-            txt_sacn.Focus();
+            txt_scan.Focus();
         }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace PDA_Bind
         {
             this.label1 = new System.Windows.Forms.Label();
             this.lb_code = new System.Windows.Forms.Label();
-            this.txt_sacn = new System.Windows.Forms.TextBox();
+            this.txt_scan = new System.Windows.Forms.TextBox();
             this.bt_exit = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -449,13 +449,13 @@ namespace PDA_Bind
             this.lb_code.Name = "lb_code";
             this.lb_code.Size = new System.Drawing.Size(182, 23);
             // 
-            // txt_sacn
+            // txt_scan
             // 
-            this.txt_sacn.Location = new System.Drawing.Point(23, 60);
-            this.txt_sacn.Name = "txt_sacn";
-            this.txt_sacn.Size = new System.Drawing.Size(147, 21);
-            this.txt_sacn.TabIndex = 2;
-            this.txt_sacn.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txt_scan_KeyPress);
+            this.txt_scan.Location = new System.Drawing.Point(23, 60);
+            this.txt_scan.Name = "txt_scan";
+            this.txt_scan.Size = new System.Drawing.Size(147, 21);
+            this.txt_scan.TabIndex = 2;
+            this.txt_scan.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txt_scan_KeyPress);
             // 
             // bt_exit
             // 
@@ -473,7 +473,7 @@ namespace PDA_Bind
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 320);
             this.Controls.Add(this.bt_exit);
-            this.Controls.Add(this.txt_sacn);
+            this.Controls.Add(this.txt_scan);
             this.Controls.Add(this.lb_code);
             this.Controls.Add(this.label1);
             this.KeyPreview = true;

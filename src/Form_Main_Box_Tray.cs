@@ -9,7 +9,7 @@ namespace PDA_Bind
 {
     public class Form_Main_Box_Tray : System.Windows.Forms.Form
     {
-        private System.Windows.Forms.Label labelss;
+        private System.Windows.Forms.Label label_tray_code;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Label label2;
@@ -828,7 +828,7 @@ namespace PDA_Bind
 
 		private void InitializeComponent()
 		{
-            this.labelss = new System.Windows.Forms.Label();
+            this.label_tray_code = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
@@ -848,12 +848,12 @@ namespace PDA_Bind
             this.lb_mix = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // labelss
+            // label_tray_code
             // 
-            this.labelss.Location = new System.Drawing.Point(7, 14);
-            this.labelss.Name = "labelss";
-            this.labelss.Size = new System.Drawing.Size(44, 20);
-            this.labelss.Text = "托码:";
+            this.label_tray_code.Location = new System.Drawing.Point(7, 14);
+            this.label_tray_code.Name = "label_tray_code";
+            this.label_tray_code.Size = new System.Drawing.Size(44, 20);
+            this.label_tray_code.Text = "托码:";
             // 
             // label3
             // 
@@ -989,7 +989,7 @@ namespace PDA_Bind
             this.Controls.Add(this.lb_material_sap);
             this.Controls.Add(this.lb_tray_code);
             this.Controls.Add(this.lb_box_code);
-            this.Controls.Add(this.labelss);
+            this.Controls.Add(this.label_tray_code);
             this.Controls.Add(this.label5);
             this.Controls.Add(this.label3);
             this.Controls.Add(this.label4);

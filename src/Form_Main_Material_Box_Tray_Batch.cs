@@ -46,7 +46,7 @@ namespace PDA_Bind
         private string currentCodeType = "";
 
         //界面控件
-        private System.Windows.Forms.Label lbsadf;
+        private System.Windows.Forms.Label label_tray_code;
         private System.Windows.Forms.Label lb_tray_code;
         private System.Windows.Forms.Label lb_box_code;
         private System.Windows.Forms.Label label3;
@@ -100,7 +100,7 @@ namespace PDA_Bind
         #region Windows 窗体设计器生成的代码
         private void InitializeComponent()
         {
-            this.lbsadf = new System.Windows.Forms.Label();
+            this.label_tray_code = new System.Windows.Forms.Label();
             this.lb_tray_code = new System.Windows.Forms.Label();
             this.lb_box_code = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
@@ -126,12 +126,12 @@ namespace PDA_Bind
             this.lb_mix = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // lbsadf
+            // label_tray_code
             // 
-            this.lbsadf.Location = new System.Drawing.Point(4, 133);
-            this.lbsadf.Name = "lbsadf";
-            this.lbsadf.Size = new System.Drawing.Size(68, 20);
-            this.lbsadf.Text = "托盘码:";
+            this.label_tray_code.Location = new System.Drawing.Point(4, 133);
+            this.label_tray_code.Name = "label_tray_code";
+            this.label_tray_code.Size = new System.Drawing.Size(68, 20);
+            this.label_tray_code.Text = "托盘码:";
             // 
             // lb_tray_code
             // 
@@ -309,7 +309,7 @@ namespace PDA_Bind
             this.Controls.Add(this.txt_material_num);
             this.Controls.Add(this.label5);
             this.Controls.Add(this.label8);
-            this.Controls.Add(this.lbsadf);
+            this.Controls.Add(this.label_tray_code);
             this.Controls.Add(this.lb_tray_code);
             this.Controls.Add(this.lb_box_code);
             this.Controls.Add(this.label3);

@@ -26,7 +26,7 @@ namespace PDA_Bind
 		private System.Windows.Forms.Button bt_end_box;
 		private System.Windows.Forms.Button bt_end_tray;
 		private System.Windows.Forms.Label label3;
-		private System.Windows.Forms.Label dfasdf;
+		private System.Windows.Forms.Label label_tray_code;
 		private System.Windows.Forms.Label lb_box_code;
 		private System.Windows.Forms.Label lb_tray_code;
 		private System.Windows.Forms.Label label5;
@@ -1325,7 +1325,7 @@ namespace PDA_Bind
             this.bt_end_box = new System.Windows.Forms.Button();
             this.bt_end_tray = new System.Windows.Forms.Button();
             this.label3 = new System.Windows.Forms.Label();
-            this.dfasdf = new System.Windows.Forms.Label();
+            this.label_tray_code = new System.Windows.Forms.Label();
             this.lb_box_code = new System.Windows.Forms.Label();
             this.lb_tray_code = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
@@ -1447,12 +1447,12 @@ namespace PDA_Bind
             this.label3.Size = new System.Drawing.Size(38, 20);
             this.label3.Text = "箱码:";
             // 
-            // dfasdf
+            // label_tray_code
             // 
-            this.dfasdf.Location = new System.Drawing.Point(2, 184);
-            this.dfasdf.Name = "dfasdf";
-            this.dfasdf.Size = new System.Drawing.Size(53, 20);
-            this.dfasdf.Text = "托盘码:";
+            this.label_tray_code.Location = new System.Drawing.Point(2, 184);
+            this.label_tray_code.Name = "label_tray_code";
+            this.label_tray_code.Size = new System.Drawing.Size(53, 20);
+            this.label_tray_code.Text = "托盘码:";
             // 
             // lb_box_code
             // 
@@ -1520,7 +1520,7 @@ namespace PDA_Bind
             this.Controls.Add(this.label7);
             this.Controls.Add(this.lb_material_num_total);
             this.Controls.Add(this.label5);
-            this.Controls.Add(this.dfasdf);
+            this.Controls.Add(this.label_tray_code);
             this.Controls.Add(this.lb_tray_code);
             this.Controls.Add(this.lb_box_code);
             this.Controls.Add(this.label3);

@@ -66,7 +66,7 @@ namespace PDA_Bind
         private Label lb_package_num;
         private TextBox txt_material_num;
 
-        private Label lable10;
+        private Label label_tray_detail;
         private Label label6;
         private Label label5;
         private Label lb_material_sap_name;
@@ -994,7 +994,7 @@ namespace PDA_Bind
         {
             this.lb_package_num = new System.Windows.Forms.Label();
             this.txt_material_num = new System.Windows.Forms.TextBox();
-            this.lable10 = new System.Windows.Forms.Label();
+            this.label_tray_detail = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
             this.lb_material_sap_name = new System.Windows.Forms.Label();
@@ -1039,12 +1039,12 @@ namespace PDA_Bind
             this.txt_material_num.Size = new System.Drawing.Size(35, 21);
             this.txt_material_num.TabIndex = 54;
             // 
-            // lable10
+            // label_tray_detail
             // 
-            this.lable10.Location = new System.Drawing.Point(4, 123);
-            this.lable10.Name = "lable10";
-            this.lable10.Size = new System.Drawing.Size(69, 20);
-            this.lable10.Text = "托盘明细:";
+            this.label_tray_detail.Location = new System.Drawing.Point(4, 123);
+            this.label_tray_detail.Name = "label_tray_detail";
+            this.label_tray_detail.Size = new System.Drawing.Size(69, 20);
+            this.label_tray_detail.Text = "托盘明细:";
             // 
             // label6
             // 
@@ -1270,7 +1270,7 @@ namespace PDA_Bind
             this.Controls.Add(this.label8);
             this.Controls.Add(this.lb_package_num);
             this.Controls.Add(this.txt_material_num);
-            this.Controls.Add(this.lable10);
+            this.Controls.Add(this.label_tray_detail);
             this.Controls.Add(this.label6);
             this.Controls.Add(this.label5);
             this.Controls.Add(this.lb_material_sap_name);

@@ -52,11 +52,11 @@ namespace PDA_Bind.Tests
             {
                 Bind();
                 Driver d = Login(service).Key(Keys.D3)
-                    .Key(Keys.D1).Scan(J1, "txt_sacn").Key(Keys.F9)          // 01 material
+                    .Key(Keys.D1).Scan(J1).Key(Keys.F9)   // 01 material
                     .Do(f => Assert.Equal(0, Count(service.Query(J1, 1).list_mbc)))
-                    .Key(Keys.D2).Scan(B1, "txt_sacn").Key(Keys.F9)          // 02 box's materials
+                    .Key(Keys.D2).Scan(B1).Key(Keys.F9)   // 02 box's materials
                     .Do(f => Assert.Equal(new[] { 0, 1 }, new[] { Count(service.Query(B1, 2).list_mbc), Count(service.Query(B1, 2).list_btc) }))
-                    .Key(Keys.D3).Scan(B1, "txt_sacn").Key(Keys.F9)          // 03 box's tray
+                    .Key(Keys.D3).Scan(B1).Key(Keys.F9)   // 03 box's tray
                     .Do(f => Assert.Null(service.Query(B1, 2).list_btc));
                 d.Run(new Form_Login());
                 Assert.Equal(new[] { "确认解绑此物料条码？", "解绑成功", "确认解绑此箱码？", "解绑成功", "确认解绑此箱码与托盘关系？", "解绑成功" }, d.Messages);
@@ -65,8 +65,8 @@ namespace PDA_Bind.Tests
                 // 04 tray keeps the labels in its boxes, 05 all removes them too.
                 Bind();
                 d = Login(service).Key(Keys.D3)
-                    .Key(Keys.D4).Scan(T1, "txt_sacn").Key(Keys.F9)
-                    .Key(Keys.D5).Scan(T2, "txt_sacn").Key(Keys.F9);
+                    .Key(Keys.D4).Scan(T1).Key(Keys.F9)
+                    .Key(Keys.D5).Scan(T2).Key(Keys.F9);
                 d.Run(new Form_Login());
                 Assert.Equal(new[] { "确认解绑此托盘码？", "解绑成功", "确定解绑?", "解绑成功" }, d.Messages);
                 allCollectionBean t1 = service.Query(T1, 3), t2 = service.Query(T2, 3);
@@ -83,8 +83,8 @@ namespace PDA_Bind.Tests
             {
                 Bind();
                 Driver d = Login(service).Key(Keys.D3).Key(Keys.D1)
-                    .Scan("P200001000000000001", "txt_sacn")
-                    .Scan(J3, "txt_sacn").Scan("J1000010000000000009", "txt_sacn");
+                    .Scan("P200001000000000001")
+                    .Scan(J3).Scan("J1000010000000000009");
                 d.Answer = text => text == "确认解绑此物料条码？" && d.Messages.Count == 2 ? DialogResult.No : DialogResult.Yes;
                 d.Run(new Form_Login());
                 Assert.Equal(new[] { "型号批次管控条码不允许解绑", "确认解绑此物料条码？", "确认解绑此物料条码？", "该条码不存在绑定关系" }, d.Messages);
