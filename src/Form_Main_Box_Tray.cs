@@ -285,14 +285,14 @@ namespace PDA_Bind
         /// </summary>
         private bool show_query_tray(string code)
         {
-            allCollectionBean allcollectionbeam = new allCollectionBean();
+            allCollectionBean allcollectionbean = new allCollectionBean();
 
             try
             {
-                allcollectionbeam = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
-                materialBoxCollectBean[] mbcollectbean = allcollectionbeam.list_mbc;
-                materialTrayCollectBean[] mtcollectbean = allcollectionbeam.list_mtc;
-                boxTrayCollectBean[] btcollectbean = allcollectionbeam.list_btc;
+                allcollectionbean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
+                materialBoxCollectBean[] mbcollectbean = allcollectionbean.list_mbc;
+                materialTrayCollectBean[] mtcollectbean = allcollectionbean.list_mtc;
+                boxTrayCollectBean[] btcollectbean = allcollectionbean.list_btc;
 
                 if (btcollectbean != null || mbcollectbean != null || mtcollectbean != null)
                 {
@@ -385,13 +385,13 @@ namespace PDA_Bind
         /// data for the box.
         /// </summary>
         private int show_query_box(string code){
-             allCollectionBean allcollectionbeam = new allCollectionBean();
+             allCollectionBean allcollectionbean = new allCollectionBean();
 
             try{
-                allcollectionbeam = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
-                    materialBoxCollectBean[] mbcollectbean = allcollectionbeam.list_mbc;
-                    materialTrayCollectBean[] mtcollectbean = allcollectionbeam.list_mtc;
-                    boxTrayCollectBean[] btcollectbean = allcollectionbeam.list_btc;
+                allcollectionbean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
+                    materialBoxCollectBean[] mbcollectbean = allcollectionbean.list_mbc;
+                    materialTrayCollectBean[] mtcollectbean = allcollectionbean.list_mtc;
+                    boxTrayCollectBean[] btcollectbean = allcollectionbean.list_btc;
                     if (btcollectbean != null ||mbcollectbean != null || mtcollectbean != null)
                     {
                         if (btcollectbean != null)

@@ -677,8 +677,8 @@ namespace PDA_Bind
                 // Only the first character of the scan is checked against the flag strings for the
                 // current step. It must pass here before any of the type branches below run, so a
                 // code of the wrong kind for the current step never reaches them.
-                bool m_isTure = MessageInfoStep(this.order, barCode.Substring(0, 1));
-                if (!m_isTure)
+                bool is_step_v = MessageInfoStep(this.order, barCode.Substring(0, 1));
+                if (!is_step_v)
                 {
                     txt_scan.Text = "";
                     return;
@@ -690,8 +690,8 @@ namespace PDA_Bind
                     if (this.order == 0)
                     {
                         //判断该托码绑定情况
-                        bool isExistIDataService = show_query_tray(barCode);
-                        if (isExistIDataService == true)
+                        bool query_result = show_query_tray(barCode);
+                        if (query_result == true)
                         {   
                             if (!is_mix)
                             {   
@@ -782,14 +782,14 @@ namespace PDA_Bind
                             }
                         }
 
-                        int isExistBox = show_query_box(barCode);
-                        if (isExistBox == 1)
+                        int box_result = show_query_box(barCode);
+                        if (box_result == 1)
                         {
                             MessageBox.Show("此箱已与其他托盘绑定");
                             txt_scan.Text = "";
                             return;
                         }
-                        else if (isExistBox == -2)
+                        else if (box_result == -2)
                         {
                             MessageBox.Show("网络连接超时/失败");
                             txt_scan.Text = "";
@@ -1254,19 +1254,19 @@ namespace PDA_Bind
                 if (lb_box_code.Text.Trim().Length != 0)
                 {
                     //需要考虑，当前装箱时之前的装过物料数量。
-                    int tarry = 0;
+                    int packed_amount = 0;
                     for (int i = 0; i < lv_tray_detail.Items.Count; i++)
                     {
                         ListViewItem lvi = lv_tray_detail.Items[i];
                         if (lvi.Text == lb_box_code.Text.Trim())
                         {
-                            tarry += int.Parse(lvi.SubItems[1].Text);
+                            packed_amount += int.Parse(lvi.SubItems[1].Text);
                         }
                     }
                     // The suggested quantity is the package base minus what the current box
                     // already holds on screen. It can be zero or negative if the box is already
                     // full.
-                    txt_material_num.Text = (matInfo.material_box_count - tarry).ToString();
+                    txt_material_num.Text = (matInfo.material_box_count - packed_amount).ToString();
                 }
                 else
                 {

@@ -468,16 +468,16 @@ namespace PDA_Bind
                             {
                                 // The full-tray check is made only for a non-mixed tray whose
                                 // restored bindings already reach the tray limit.
-                                bool temmax = material_tray_array.Count > 0 || box_tray_array.Count > 0;
-                                bool temmax2 = material_tray_array.Count >= tray_num || box_tray_array.Count >= tray_num;
-                                if (temmax&&temmax2)
+                                bool has_bindings = material_tray_array.Count > 0 || box_tray_array.Count > 0;
+                                bool reaches_tray_num = material_tray_array.Count >= tray_num || box_tray_array.Count >= tray_num;
+                                if (has_bindings && reaches_tray_num)
                                 {
-                                    int result33 = new Public_Fuc().QueryTrayBoxFull(id.Trim(), XLFunctions.LoginAreaCode);
-                                    bool isFll = false;
+                                    int full_result = new Public_Fuc().QueryTrayBoxFull(id.Trim(), XLFunctions.LoginAreaCode);
+                                    bool isFull = false;
                                     // QueryTrayBoxFull returns -2 on timeout and -1 on a service
                                     // error. In both cases the restored data is dropped and the
                                     // operator must scan the tray again.
-                                    if (result33 == -2)
+                                    if (full_result == -2)
                                     {
                                         material_tray_array.Clear();
                                         box_tray_array.Clear();
@@ -487,7 +487,7 @@ namespace PDA_Bind
                                         return;
 
                                     }
-                                    if (result33 == -1)
+                                    if (full_result == -1)
                                     {
                                         material_tray_array.Clear();
                                         box_tray_array.Clear();
@@ -498,15 +498,15 @@ namespace PDA_Bind
                                     }
                                     // 0 means the tray is full and 1 means it is not. Any other
                                     // value also counts as not full.
-                                    if (result33==0)
+                                    if (full_result==0)
                                     {
-                                        isFll = true;
+                                        isFull = true;
                                     }
-                                    else if (result33 == 1)
+                                    else if (full_result == 1)
                                     {
-                                        isFll = false;
+                                        isFull = false;
                                     }
-                                    if (isFll)
+                                    if (isFull)
                                     {
                                         material_tray_array.Clear();
                                         box_tray_array.Clear();
@@ -540,20 +540,20 @@ namespace PDA_Bind
                         // full.
                         if (Public_Fuc.lv_is_exist(this.lv_tray_Detail, id))
                         {
-                            int result33 = new Public_Fuc().QueryBoxFull(id.Trim(), XLFunctions.LoginAreaCode);
-                            if (result33 == -2)
+                            int full_result = new Public_Fuc().QueryBoxFull(id.Trim(), XLFunctions.LoginAreaCode);
+                            if (full_result == -2)
                             {
                                 System.Windows.Forms.MessageBox.Show("查询箱是否满超时，检查网络状况");
                                 this.txt_scan.Text = "";
                                 return;
                             }
-                            if (result33 == -1)
+                            if (full_result == -1)
                             {
                                 System.Windows.Forms.MessageBox.Show("查询箱是否满发生异常，联系开发人员");
                                 this.txt_scan.Text = "";
                                 return;
                             }
-                            if (result33 == 1)
+                            if (full_result == 1)
                             {
                                 System.Windows.Forms.MessageBox.Show("已满托,请解绑后继续");
                                 this.txt_scan.Text = "";
@@ -563,31 +563,31 @@ namespace PDA_Bind
                         }
                         // The caller handles results 0, 1, 2, 3 and 4. Any other result goes on
                         // to open the box.
-                        int result2 = this.show_query_box(id);
-                        if (result2 == 1)
+                        int box_result = this.show_query_box(id);
+                        if (box_result == 1)
                         {
                             System.Windows.Forms.MessageBox.Show("此箱已与其他托盘绑定");
                             this.txt_scan.Text = "";
                             return;
                         }
-                        if (result2 == 4)
+                        if (box_result == 4)
                         {
                             System.Windows.Forms.MessageBox.Show("满箱,使用箱托绑定");
                             this.txt_scan.Text = "";
                             return;
                         }
-                        if (result2 == 2)
+                        if (box_result == 2)
                         {
                             System.Windows.Forms.MessageBox.Show("此托盘已满");
                             this.txt_scan.Text = "";
                             return;
                         }
-                        if (result2 == 3)
+                        if (box_result == 3)
                         {
                             this.txt_scan.Text = "";
                             return;
                         }
-                        if (result2 == 0)
+                        if (box_result == 0)
                         {
                             System.Windows.Forms.MessageBox.Show("网络连接超时/失败");
                             this.txt_scan.Text = "";

@@ -557,9 +557,9 @@ namespace PDA_Bind
                         {
                             // Characters at index 17 and 18 are the 18th and 19th characters; with
                             // a length of exactly 20 both indexes are in range.
-                            String five = code.Substring(17, 1);
-                            String six = code.Substring(18, 1);
-                            if (five == "Z" && six == "Z")
+                            String char18 = code.Substring(17, 1);
+                            String char19 = code.Substring(18, 1);
+                            if (char18 == "Z" && char19 == "Z")
                             {
                                 //这个时候进行校验，如果已存在分箱码，那就提示需扫分箱码，如果不存在分箱码就继续进行
                                 int box_num = Public_Fuc.Query20DigistSingleBoxCode(code, XLFunctions.LoginAreaCode);

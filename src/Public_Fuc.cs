@@ -83,14 +83,14 @@ namespace PDA_Bind
                 // A failure on the fallback is not retried further.
                 return t_service.iQuerySeperatorBoxcode(code, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     // The failed address is removed before the next one is fetched, so the retry
                     // goes to a different server. The exception is when that was the last entry:
@@ -100,10 +100,10 @@ namespace PDA_Bind
                     return t_service.iQuerySeperatorBoxcode(code, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     // -2 means both attempts failed. Like the other negative results, it is read
                     // as an invalid box.
                     return -2;
@@ -134,13 +134,13 @@ namespace PDA_Bind
                 
                 return bean;
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
@@ -151,10 +151,10 @@ namespace PDA_Bind
                     return bean;
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员");
-                    LogInfo(t_service.Url + "服务都无法使用：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务都无法使用：" + retryError.Message);
                     // The fallback server is also struck off. The next call therefore starts from
                     // the following address, or from a refilled list.
                     RemoveURLFromAvailibleUrl(t_service.Url);
@@ -187,13 +187,13 @@ namespace PDA_Bind
                 abean = t_service.IQueryCollection(code, type, area);
                 return abean;
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
@@ -201,10 +201,10 @@ namespace PDA_Bind
                     return abean;
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员");
-                    LogInfo(t_service.Url + "服务都无法使用：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务都无法使用：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     // As in GetMaterialInfo, an empty default bean comes back after two failures.
                     return abean;
@@ -227,23 +227,23 @@ namespace PDA_Bind
                 int ret = t_service.IMaterialCodeExist2Days(code);
                 return ret;
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     int ret = t_service.IMaterialCodeExist2Days(code);
                     return ret;
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员");
-                    LogInfo(t_service.Url + "服务都无法使用：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务都无法使用：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     // -2 means both servers failed. It is kept apart from whatever codes the
                     // service returns itself.
@@ -365,14 +365,14 @@ namespace PDA_Bind
                 // is an error, and -2 here means neither server could be reached.
                 return t_service.IUpdateMaterialCodeNum(code, num, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
@@ -380,10 +380,10 @@ namespace PDA_Bind
                     return t_service.IUpdateMaterialCodeNum(code, num, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     return -2;
                 }
@@ -406,14 +406,14 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 return t_service.IQueryMaterialCodeNum(code, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
@@ -421,10 +421,10 @@ namespace PDA_Bind
                     return t_service.IQueryMaterialCodeNum(code, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     // This method returns -3 rather than -2 when both servers fail. Callers that
                     // test for a specific code must use -3 here.
@@ -451,24 +451,24 @@ namespace PDA_Bind
                 // side. The server's boolean is returned unchanged.
                 return t_service.IGetMaterialTray(mtc, area, name);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     return t_service.IGetMaterialTray(mtc, area, name);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                 }
 
@@ -493,24 +493,24 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 return t_service.IGetBoxTray(btc, area, name);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     return t_service.IGetBoxTray(btc, area, name);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
                 }
@@ -535,24 +535,24 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 return t_service.IGetMaterialBox(mbc, area, name);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     return t_service.IGetMaterialBox(mbc, area, name);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     // False here cannot be told apart from a false returned by the service.
                     return false;
@@ -581,24 +581,24 @@ namespace PDA_Bind
                 // are unreachable.
                 return t_service.IReplaceCollection(type_new, code_original, code_new, area, name);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
 
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     return t_service.IReplaceCollection(type_new, code_original, code_new, area, name);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     return -2;
                 }
@@ -624,23 +624,23 @@ namespace PDA_Bind
                 return ret;
 
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     int ret = t_service.IDelCollection(m_type, code, area);
                     return ret;
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员");
-                    LogInfo(t_service.Url + "服务都无法使用：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务都无法使用：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     return -2;
                 }
@@ -675,24 +675,24 @@ namespace PDA_Bind
                 factoryBean bean = t_service.getOfficeCode(user, pwd);
                 return bean;
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员处理。现在切换至另一个服务处理");
-                    LogInfo(t_service.Url + "服务无法连接：" + abc2.Message);
+                    LogInfo(t_service.Url + "服务无法连接：" + error.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
                     factoryBean bean = t_service.getOfficeCode(user, pwd);
                     return bean;
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
                     MessageBox.Show(t_service.Url + "服务无法连接，联系相关人员");
-                    LogInfo(t_service.Url + "服务都无法使用：" + abc3.Message);
+                    LogInfo(t_service.Url + "服务都无法使用：" + retryError.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     factoryBean bean = new factoryBean();
                     // Only the status is set, so the other fields of this bean keep their
@@ -726,13 +726,13 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 return t_service.IQueryTrayMaterialFull(code, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
                     //主服务器连接失败，切换至其他服务器
-                    LogInfo(t_service.Url + "无法访问：" + abc2.Message);
+                    LogInfo(t_service.Url + "无法访问：" + error.Message);
                     // In this method the log is written before the message box, so the failure is
                     // recorded even while the dialog is still waiting.
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理，现将切换到另一个服务");
@@ -743,9 +743,9 @@ namespace PDA_Bind
                     return t_service.IQueryTrayMaterialFull(code, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc3.Message);
+                    LogInfo(t_service.Url + "无法访问：" + retryError.Message);
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理，现将切换到另一个服务");
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
@@ -773,12 +773,12 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 return t_service.IQueryBoxFull(code, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc2.Message);
+                    LogInfo(t_service.Url + "无法访问：" + error.Message);
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理，现将切换至另一服务");
                     RemoveURLFromAvailibleUrl(t_service.Url);
@@ -787,9 +787,9 @@ namespace PDA_Bind
                     return t_service.IQueryBoxFull(code, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc3.Message);
+                    LogInfo(t_service.Url + "无法访问：" + retryError.Message);
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理");
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
@@ -819,12 +819,12 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 return t_service.IQueryTrayBoxFull(code, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc2.Message);
+                    LogInfo(t_service.Url + "无法访问：" + error.Message);
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理，现将切换至另一服务");
                     RemoveURLFromAvailibleUrl(t_service.Url);
@@ -833,9 +833,9 @@ namespace PDA_Bind
                     return t_service.IQueryTrayBoxFull(code, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc3.Message);
+                    LogInfo(t_service.Url + "无法访问：" + retryError.Message);
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理");
                     RemoveURLFromAvailibleUrl(t_service.Url);
                 }
@@ -864,12 +864,12 @@ namespace PDA_Bind
                 // compare strings, not numbers.
                 return t_service.IQueryFixedMaterialBoxCodeType(boxcode, area);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc2.Message);
+                    LogInfo(t_service.Url + "无法访问：" + error.Message);
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理，现将切换到另一个服务");
                     RemoveURLFromAvailibleUrl(t_service.Url);
@@ -878,9 +878,9 @@ namespace PDA_Bind
                     return t_service.IQueryFixedMaterialBoxCodeType(boxcode, area);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc3.Message);
+                    LogInfo(t_service.Url + "无法访问：" + retryError.Message);
                     MessageBox.Show(t_service.Url + "无法访问，联系相关人员处理");
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     // The error value is the string "-2", matching the string return type.
@@ -911,12 +911,12 @@ namespace PDA_Bind
                 // have logged in before calling this.
                 return t_service.ISetIsOK(code, type, ok, XLFunctions.LoginAreaCode);
             }
-            catch (Exception abc2)
+            catch (Exception error)
             {
 
                 try
                 {
-                    LogInfo(t_service.Url + "无法访问" + abc2.Message);
+                    LogInfo(t_service.Url + "无法访问" + error.Message);
 
                     //主服务器连接失败，切换至其他服务器
                     MessageBox.Show(t_service.Url + "服务无法访问，联系相关人员处理，现将切换至另一个服务");
@@ -926,9 +926,9 @@ namespace PDA_Bind
                     return t_service.ISetIsOK(code, type, ok, XLFunctions.LoginAreaCode);
 
                 }
-                catch (Exception abc3)
+                catch (Exception retryError)
                 {
-                    LogInfo(t_service.Url + "无法访问：" + abc3.Message);
+                    LogInfo(t_service.Url + "无法访问：" + retryError.Message);
                     MessageBox.Show(t_service.Url + "服务无法访问，联系相关人员处理");
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
