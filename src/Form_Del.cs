@@ -1,4 +1,3 @@
-using PDA_Bind.interPort;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -330,9 +329,6 @@ namespace PDA_Bind
                     {
                         if (MessageBox.Show("确定解绑?", "解绑", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == System.Windows.Forms.DialogResult.Yes)
                         {
-                            // This instance is created but never used; the unbind goes through
-                            // Public_Fuc like the other modes.
-                            interService ws = new interService();
                             try
                             {
                                 int i = Public_Fuc.DelCollection(m_type, code, XLFunctions.LoginAreaCode);

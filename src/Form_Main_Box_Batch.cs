@@ -145,9 +145,8 @@ namespace PDA_Bind {
         /// failure.
         /// </summary>
         private int show_query_box(string code) {
-            interPort.allCollectionBean collection = new interPort.allCollectionBean();
             try {
-                collection = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean collection = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
                 interPort.materialBoxCollectBean[] beans = collection.list_mbc;
                 if (beans != null) {
                     int full = new Public_Fuc().QueryBoxFull(code, XLFunctions.LoginAreaCode);

@@ -117,7 +117,6 @@ namespace PDA_Bind
             {
                 string scan_str = this.txt_scan.Text.Trim();
                 String tray_str = this.lb_tray_code.Text;
-                ListViewItem lv = new ListViewItem();
                 if (scan_str.Length < 7)
                 {
                     MessageBox.Show("未扫描条码或条码异常");
@@ -218,7 +217,7 @@ namespace PDA_Bind
                                  return;
                              }
                                  m_box_code = scan_str;
-                                 lv = new ListViewItem();
+                                 ListViewItem lv = new ListViewItem();
                                  lv.Text = m_box_code;
                                  lv.SubItems.Add("1");
                                  lv_tray_detail.Items.Insert(0, lv);
@@ -285,11 +284,9 @@ namespace PDA_Bind
         /// </summary>
         private bool show_query_tray(string code)
         {
-            allCollectionBean allcollectionbean = new allCollectionBean();
-
             try
             {
-                allcollectionbean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
+                allCollectionBean allcollectionbean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
                 materialBoxCollectBean[] mbcollectbean = allcollectionbean.list_mbc;
                 materialTrayCollectBean[] mtcollectbean = allcollectionbean.list_mtc;
                 boxTrayCollectBean[] btcollectbean = allcollectionbean.list_btc;
@@ -385,10 +382,8 @@ namespace PDA_Bind
         /// data for the box.
         /// </summary>
         private int show_query_box(string code){
-             allCollectionBean allcollectionbean = new allCollectionBean();
-
             try{
-                allcollectionbean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
+                allCollectionBean allcollectionbean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
                     materialBoxCollectBean[] mbcollectbean = allcollectionbean.list_mbc;
                     materialTrayCollectBean[] mtcollectbean = allcollectionbean.list_mtc;
                     boxTrayCollectBean[] btcollectbean = allcollectionbean.list_btc;
@@ -433,18 +428,16 @@ namespace PDA_Bind
                                             set_mix_status();
                                             for (int j = 0; j < box_tray_array.Count; j++)
                                             {
-                                                XLFunctions.struct_box_tray tempbt = new XLFunctions.struct_box_tray();
                                                 // ArrayList holds boxed structs. Unboxing gives a
                                                 // copy, so the edited copy must be written back into
                                                 // the list or the flag is lost.
-                                                tempbt = (XLFunctions.struct_box_tray)box_tray_array[j];
+                                                XLFunctions.struct_box_tray tempbt = (XLFunctions.struct_box_tray)box_tray_array[j];
                                                 tempbt.is_mix = 1;
                                                 box_tray_array[j] = tempbt;
                                             }
                                             for (int j = 0; j < material_tray_array.Count; j++)
                                             {
-                                                XLFunctions.struct_material_tray tempmt = new XLFunctions.struct_material_tray();
-                                                tempmt = (XLFunctions.struct_material_tray)material_tray_array[j];
+                                                XLFunctions.struct_material_tray tempmt = (XLFunctions.struct_material_tray)material_tray_array[j];
                                                 tempmt.is_mix = 1;
                                                 material_tray_array[j] = tempmt;
                                             }

@@ -256,10 +256,9 @@ namespace PDA_Bind
 		/// </summary>
 		private int show_query_box(String code)
 		{
-			interPort.allCollectionBean allCollectBean = new interPort.allCollectionBean();
 			try
 			{
-				allCollectBean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
+				interPort.allCollectionBean allCollectBean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
 				interPort.materialBoxCollectBean[] materialBoxCollectList = allCollectBean.list_mbc;
 				interPort.materialTrayCollectBean[] materialTrayCollectList = allCollectBean.list_mtc;
 				interPort.boxTrayCollectBean[] boxTrayCollectList = allCollectBean.list_btc;

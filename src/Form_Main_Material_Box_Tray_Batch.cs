@@ -369,10 +369,9 @@ namespace PDA_Bind
         /// <returns></returns>
         private bool show_query_tray(string code)
         {
-            interPort.allCollectionBean abean = new interPort.allCollectionBean();
             try
             {
-                abean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean abean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
                 materialBoxCollectBean[] material_box = abean.list_mbc;
                 materialTrayCollectBean[] material_tray = abean.list_mtc;
                 boxTrayCollectBean[] box_tray = abean.list_btc;
@@ -470,10 +469,9 @@ namespace PDA_Bind
         /// <returns></returns>
         private int show_query_box(string code)
         {
-            interPort.allCollectionBean abean = new interPort.allCollectionBean();
             try
             {
-                abean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean abean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
                 materialBoxCollectBean[] material_box = abean.list_mbc;
                 materialTrayCollectBean[] material_tray = abean.list_mtc;
                 boxTrayCollectBean[] box_tray = abean.list_btc;
@@ -910,15 +908,13 @@ namespace PDA_Bind
                                         // written back, or the is_mix change would be lost.
                                         for (int i = 0; i < box_tray_array.Count; i++)
                                         {
-                                            XLFunctions.struct_box_tray box_tray_temp = new XLFunctions.struct_box_tray();
-                                            box_tray_temp = (XLFunctions.struct_box_tray)box_tray_array[i];
+                                            XLFunctions.struct_box_tray box_tray_temp = (XLFunctions.struct_box_tray)box_tray_array[i];
                                             box_tray_temp.is_mix = 1;
                                             box_tray_array[i] = box_tray_temp;
                                         }
                                         for (int i = 0; i < material_tray_array.Count; i++)
                                         {
-                                            XLFunctions.struct_material_tray material_tray_temp = new XLFunctions.struct_material_tray();
-                                            material_tray_temp = (XLFunctions.struct_material_tray)material_tray_array[i];
+                                            XLFunctions.struct_material_tray material_tray_temp = (XLFunctions.struct_material_tray)material_tray_array[i];
                                             material_tray_temp.is_mix = 1;
                                             material_tray_array[i] = material_tray_temp;
                                         }

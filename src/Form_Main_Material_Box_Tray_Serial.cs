@@ -147,11 +147,9 @@ namespace PDA_Bind
         /// </summary>
         bool show_query_tray(String code)
         {
-            interPort.allCollectionBean allBean=new interPort.allCollectionBean();
-
             try
             {
-                allBean = new Public_Fuc().GetAllCollection(code,3,XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean allBean = new Public_Fuc().GetAllCollection(code,3,XLFunctions.LoginAreaCode);
                 interPort.materialBoxCollectBean[] mbcb = allBean.list_mbc;
                 interPort.materialTrayCollectBean[] mtcb = allBean.list_mtc;
                 interPort.boxTrayCollectBean[] btcb = allBean.list_btc;
@@ -240,7 +238,7 @@ namespace PDA_Bind
                 }
                 return true;
             }
-            catch (System.Exception error)
+            catch (System.Exception)
             {
                 System.Windows.Forms.MessageBox.Show("网络连接超时或者失败");
                 this.txt_scan.Text = "";
@@ -257,15 +255,13 @@ namespace PDA_Bind
         /// </summary>
         int show_query_box(String code)
         {
-            interPort.allCollectionBean allBean = new interPort.allCollectionBean();
-
             try
             {
                 // A box is scanned only while none is open. A scan that failed after this load
                 // left its items listed and queued, so both start empty.
                 this.lv_box_detail.Items.Clear();
                 material_box_array.Clear();
-                allBean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean allBean = new Public_Fuc().GetAllCollection(code, 2, XLFunctions.LoginAreaCode);
                 interPort.materialBoxCollectBean[] mbcb = allBean.list_mbc;
                 interPort.materialTrayCollectBean[] mtcb = allBean.list_mtc;
                 interPort.boxTrayCollectBean[] btcb = allBean.list_btc;
@@ -320,15 +316,13 @@ namespace PDA_Bind
                                         // list, so the change is kept in the list itself.
                                         for (int l = 0; l < box_tray_array.Count; l++)
                                         {
-                                            XLFunctions.struct_box_tray box_tray_bind2 = new XLFunctions.struct_box_tray();
-                                            box_tray_bind2 = (XLFunctions.struct_box_tray)box_tray_array[l];
+                                            XLFunctions.struct_box_tray box_tray_bind2 = (XLFunctions.struct_box_tray)box_tray_array[l];
                                             box_tray_bind2.is_mix = 1;
                                             box_tray_array[l] = box_tray_bind2;
                                         }
                                         for (int l = 0; l < material_tray_array.Count; l++)
                                         {
-                                            XLFunctions.struct_material_tray material_tray_bind2 = new XLFunctions.struct_material_tray();
-                                            material_tray_bind2 = (XLFunctions.struct_material_tray)material_tray_array[l];
+                                            XLFunctions.struct_material_tray material_tray_bind2 = (XLFunctions.struct_material_tray)material_tray_array[l];
                                             material_tray_bind2.is_mix = 1;
                                             material_tray_array[l] = material_tray_bind2;
                                         }
@@ -366,7 +360,7 @@ namespace PDA_Bind
                 }
                 return 5;
             }
-            catch (System.Exception error)
+            catch (System.Exception)
             {
                 return 0;    //查询失败
             }
@@ -534,7 +528,6 @@ namespace PDA_Bind
                     if (order == 1)
                     {
 
-                        bool temb = false;
                         // The full check is made only when the box is already listed on this tray,
                         // meaning it is being reopened. QueryBoxFull returns 1 when the box is
                         // full.
@@ -559,7 +552,6 @@ namespace PDA_Bind
                                 this.txt_scan.Text = "";
                                 return;
                             }
-                            temb = true;
                         }
                         // The caller handles results 0, 1, 2, 3 and 4. Any other result goes on
                         // to open the box.
@@ -709,15 +701,13 @@ namespace PDA_Bind
                                         this.set_mix_status();
                                         for (int l = 0; l < box_tray_array.Count; l++)
                                         {
-                                            XLFunctions.struct_box_tray box_tray_bind2 = new XLFunctions.struct_box_tray();
-                                            box_tray_bind2 = (XLFunctions.struct_box_tray)box_tray_array[l];
+                                            XLFunctions.struct_box_tray box_tray_bind2 = (XLFunctions.struct_box_tray)box_tray_array[l];
                                             box_tray_bind2.is_mix = 1;
                                             box_tray_array[l] = box_tray_bind2;
                                         }
                                         for (int l = 0; l < material_tray_array.Count; l++)
                                         {
-                                            XLFunctions.struct_material_tray material_tray_bind2 = new XLFunctions.struct_material_tray();
-                                            material_tray_bind2 = (XLFunctions.struct_material_tray)material_tray_array[l];
+                                            XLFunctions.struct_material_tray material_tray_bind2 = (XLFunctions.struct_material_tray)material_tray_array[l];
                                             material_tray_bind2.is_mix = 1;
                                             material_tray_array[l] = material_tray_bind2;
                                         }
@@ -1077,7 +1067,7 @@ namespace PDA_Bind
 					return false;
 				}
 			}
-			catch (System.Exception error)
+			catch (System.Exception)
 			{
 				System.Windows.Forms.MessageBox.Show("网络连接超时或者失败");
 				return false;
@@ -1123,7 +1113,7 @@ namespace PDA_Bind
 					return false;
 				}
 			}
-			catch (System.Exception error)
+			catch (System.Exception)
 			{
 				System.Windows.Forms.MessageBox.Show("网络连接超时或者失败");
 				return false;
@@ -1173,7 +1163,7 @@ namespace PDA_Bind
 					return false;
 				}
 			}
-			catch (System.Exception error)
+			catch (System.Exception)
 			{
 				System.Windows.Forms.MessageBox.Show("网络连接超时或者失败");
 				return false;

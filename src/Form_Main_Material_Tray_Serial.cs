@@ -320,10 +320,9 @@ namespace PDA_Bind
         /// <returns></returns>
         private bool show_query_tray(string code)
         {
-            interPort.allCollectionBean data = new interPort.allCollectionBean();
             try
             {
-                data = new Public_Fuc().GetAllCollection(code,3, XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean data = new Public_Fuc().GetAllCollection(code,3, XLFunctions.LoginAreaCode);
                 interPort.materialBoxCollectBean[] list_mbc = data.list_mbc;
                 interPort.materialTrayCollectBean[] list_mtc = data.list_mtc;
                 interPort.boxTrayCollectBean[] list_btc = data.list_btc;
@@ -655,16 +654,14 @@ namespace PDA_Bind
 
                                         for (int i = 0; i < box_tray_array.Count; i++)
                                         {
-                                            XLFunctions.struct_box_tray box_tray_temp = new XLFunctions.struct_box_tray();
-                                            box_tray_temp = (XLFunctions.struct_box_tray)box_tray_array[i];
+                                            XLFunctions.struct_box_tray box_tray_temp = (XLFunctions.struct_box_tray)box_tray_array[i];
                                             box_tray_temp.is_mix = 1;
                                             box_tray_array[i] = box_tray_temp;
                                         }
 
                                         for (int i = 0; i < material_tray_array.Count; i++)
                                         {
-                                            XLFunctions.struct_material_tray material_tray_temp = new XLFunctions.struct_material_tray();
-                                            material_tray_temp = (XLFunctions.struct_material_tray)material_tray_array[i];
+                                            XLFunctions.struct_material_tray material_tray_temp = (XLFunctions.struct_material_tray)material_tray_array[i];
                                             material_tray_temp.is_mix = 1;
                                             material_tray_array[i] = material_tray_temp;
                                         }

@@ -114,10 +114,9 @@ namespace PDA_Bind
         /// </summary>
         private bool show_query_tray(string code)
         {
-            interPort.allCollectionBean all_bean = new interPort.allCollectionBean();
             try
             {
-                all_bean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
+                interPort.allCollectionBean all_bean = new Public_Fuc().GetAllCollection(code, 3, XLFunctions.LoginAreaCode);
                 interPort.materialBoxCollectBean[] mbcb = all_bean.list_mbc;
                 interPort.materialTrayCollectBean[] mtcb = all_bean.list_mtc;
                 interPort.boxTrayCollectBean[] mbtc = all_bean.list_btc;
@@ -388,15 +387,13 @@ namespace PDA_Bind
                                         // the copy alone would not reach the array.
                                         for (int i = 0; i < box_tray_array.Count; i++)
                                         {
-                                            XLFunctions.struct_box_tray temp = new XLFunctions.struct_box_tray();
-                                            temp = (XLFunctions.struct_box_tray)box_tray_array[i];
+                                            XLFunctions.struct_box_tray temp = (XLFunctions.struct_box_tray)box_tray_array[i];
                                             temp.is_mix = 1;
                                             box_tray_array[i] = temp;
                                         }
                                         for (int i = 0; i < material_tray_array.Count; i++)
                                         {
-                                            XLFunctions.struct_material_tray temp = new XLFunctions.struct_material_tray();
-                                            temp = (XLFunctions.struct_material_tray)material_tray_array[i];
+                                            XLFunctions.struct_material_tray temp = (XLFunctions.struct_material_tray)material_tray_array[i];
                                             temp.is_mix = 1;
                                             material_tray_array[i] = temp;
                                         }

@@ -295,7 +295,6 @@ namespace PDA_Bind
                                 MessageBox.Show("请选择厂区号!");
                                 return;
                             }
-                            allCollectionBean all = new allCollectionBean();
                             interPort.interService service = null;
 
                             try
@@ -433,7 +432,6 @@ namespace PDA_Bind
 		/// </summary>
 		allCollectionBean getAllCollection(string code,int type)
 		{
-			allCollectionBean all = null;
 			try
 			{
 				string area_code = XLFunctions.QueryLoginAreaCode(factoryNames.Text);
@@ -442,8 +440,7 @@ namespace PDA_Bind
 					MessageBox.Show("未能找到厂区码");
 					return null;
 				}
-				all = new Public_Fuc().GetAllCollection(code,type,area_code);
-				return all;
+				return new Public_Fuc().GetAllCollection(code,type,area_code);
 			}
 			catch (Exception)
 			{

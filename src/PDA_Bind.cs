@@ -275,10 +275,6 @@ namespace PDA_Bind
             string strPath = System.IO.Path.GetDirectoryName(
                   System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
             if (System.IO.File.Exists(strPath + "url.ini")) {
-                strPath = System.IO.Path.GetDirectoryName(
-                    System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
-                strPath = System.IO.Path.GetDirectoryName(
-                    System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
                 System.IO.StreamReader reader = new System.IO.StreamReader(strPath + "url.ini");
                 string urlip = reader.ReadLine();
                 site_address = "http://" + urlip + "/xpas/filter.do?";
@@ -314,31 +310,30 @@ namespace PDA_Bind
         /// <returns></returns>
         public static Dictionary<string, object> getResult(string[] returnText)
         {
-            string[] temp = returnText;
-            string[] temp1 = null;
+            string[] temp = null;
             Dictionary<string, object> key_value = new Dictionary<string, object>();
-            for (int i = 1; i < temp.Length; i++)
+            for (int i = 1; i < returnText.Length; i++)
             {
-                temp1 = temp[i].Split(new char[] { CHAR7[0] });
-                if (temp1[0].Equals("text"))
+                temp = returnText[i].Split(new char[] { CHAR7[0] });
+                if (temp[0].Equals("text"))
                 {
-                    key_value.Add(temp1[1], temp1[2]);
+                    key_value.Add(temp[1], temp[2]);
                 }
-                else if (temp1[0].Equals("int"))
+                else if (temp[0].Equals("int"))
                 {
                     // Convert.ToInt32 throws on text that is not a valid integer, and the whole
                     // result is lost.
-                    key_value.Add(temp1[1], Convert.ToInt32(temp1[2]));
+                    key_value.Add(temp[1], Convert.ToInt32(temp[2]));
                 }
-                else if (temp1[0].Equals("DataTable"))
+                else if (temp[0].Equals("DataTable"))
                 {
                     XDataTable data = new XDataTable();
-                    data.InitDataTable(temp1[2], temp1[3]);
-                    key_value.Add(temp1[1], data);
+                    data.InitDataTable(temp[2], temp[3]);
+                    key_value.Add(temp[1], data);
                 }
                 else
                 {
-                    MessageBox.Show("unknown return data type: " + temp1[0]);
+                    MessageBox.Show("unknown return data type: " + temp[0]);
                 }
             }
             return key_value;

@@ -224,8 +224,7 @@ namespace PDA_Bind
             try
             {
                 t_service.Url = GetAvailibleServiceURL();
-                int ret = t_service.IMaterialCodeExist2Days(code);
-                return ret;
+                return t_service.IMaterialCodeExist2Days(code);
             }
             catch (Exception error)
             {
@@ -237,8 +236,7 @@ namespace PDA_Bind
                     LogInfo(t_service.Url + "服务无法连接：" + error.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
-                    int ret = t_service.IMaterialCodeExist2Days(code);
-                    return ret;
+                    return t_service.IMaterialCodeExist2Days(code);
                 }
                 catch (Exception retryError)
                 {
@@ -620,8 +618,7 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 // 0 means success, per the service contract. -2 is produced only locally after two
                 // failed attempts.
-                int ret = t_service.IDelCollection(m_type, code, area);
-                return ret;
+                return t_service.IDelCollection(m_type, code, area);
 
             }
             catch (Exception error)
@@ -634,8 +631,7 @@ namespace PDA_Bind
                     LogInfo(t_service.Url + "服务无法连接：" + error.Message);
                     RemoveURLFromAvailibleUrl(t_service.Url);
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
-                    int ret = t_service.IDelCollection(m_type, code, area);
-                    return ret;
+                    return t_service.IDelCollection(m_type, code, area);
                 }
                 catch (Exception retryError)
                 {
@@ -672,8 +668,7 @@ namespace PDA_Bind
                 t_service.Url = GetAvailibleServiceURL();
                 // The status field of the returned bean carries the login result codes listed in
                 // the summary.
-                factoryBean bean = t_service.getOfficeCode(user, pwd);
-                return bean;
+                return t_service.getOfficeCode(user, pwd);
             }
             catch (Exception error)
             {
@@ -686,8 +681,7 @@ namespace PDA_Bind
                     RemoveURLFromAvailibleUrl(t_service.Url);
 
                     t_service.Url = GetAvailibleServiceURL(); //获取下一个可用的服务
-                    factoryBean bean = t_service.getOfficeCode(user, pwd);
-                    return bean;
+                    return t_service.getOfficeCode(user, pwd);
                 }
                 catch (Exception retryError)
                 {
