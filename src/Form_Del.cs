@@ -46,7 +46,7 @@ namespace PDA_Bind
         /// Codes starting with any of these characters are refused in every mode. This check runs
         /// before the mode-specific prefix test.
         /// </summary>
-        public string forbid_material = "DFCPK";//禁止解绑型号批次码
+        public string forbid_material = string.Join("", XLFunctions.material_flag_manual);//禁止解绑型号批次码
 
         public Form_Del()
         {

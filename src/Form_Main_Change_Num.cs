@@ -28,7 +28,7 @@ namespace PDA_Bind
         /// Allowed first characters of a material barcode. IndexOf on this string is the membership
         /// test, so a prefix counts as valid only if it appears in it.
         /// </summary>
-        private string material_f = "J" + "E";
+        private string material_f = string.Join("", XLFunctions.material_flag_auto);
         private IContainer components = null;
         
         public Form_Main_Change_Num()

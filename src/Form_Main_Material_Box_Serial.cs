@@ -380,7 +380,7 @@ namespace PDA_Bind
 		/// </summary>
 		private void txt_scan_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (e.KeyChar == (char)13)
+			if (e.KeyChar == '\r')
 			{
 				string txtCode = txt_scan.Text.Trim();
 				string boxcode = lb_box_code.Text;
@@ -753,7 +753,7 @@ namespace PDA_Bind
 				btc.tray_code = ((XLFunctions.struct_box_tray)box_tray_array[i]).traycode;
 				btc.material_code = ((XLFunctions.struct_box_tray)box_tray_array[i]).material_sap;
 				btc.num = ((XLFunctions.struct_box_tray)box_tray_array[i]).num;
-				btc.is_mix = ((XLFunctions.struct_box_tray)box_tray_array[i]).is_mix;;
+				btc.is_mix = ((XLFunctions.struct_box_tray)box_tray_array[i]).is_mix;
 				btcs[i] = btc;
 			}
 			if (btcs == null || btcs.Length == 0)
@@ -791,7 +791,7 @@ namespace PDA_Bind
 				mtc.tray_code = ((XLFunctions.struct_material_tray)material_tray_array[i]).traycode;
 				mtc.material_code = ((XLFunctions.struct_material_tray)material_tray_array[i]).material_sap;
 				mtc.num = ((XLFunctions.struct_material_tray)material_tray_array[i]).num;
-				mtc.is_mix = ((XLFunctions.struct_material_tray)material_tray_array[i]).is_mix;;
+				mtc.is_mix = ((XLFunctions.struct_material_tray)material_tray_array[i]).is_mix;
 				mtcs[i] = mtc;
 			}
 			if (mtcs == null || mtcs.Length == 0)

@@ -499,7 +499,7 @@ namespace PDA_Bind
             {
                 if (identifierLenTable.ContainsKey(prefix))
                 {
-                    if (length == (int)(identifierLenTable[prefix]))
+                    if (length == identifierLenTable[prefix])
                     {
                         return true;
                     }
