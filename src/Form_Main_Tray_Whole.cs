@@ -309,41 +309,38 @@ namespace PDA_Bind
                     {
                         // A mt_re of -2 means a timeout, -1 a service error and 1 a full pallet.
                         // Any other value lets the pallet be opened.
-                        if (order == 0)
+                        int mt_re = new Public_Fuc().QueryTrayMaterialFull(code.Trim(), XLFunctions.LoginAreaCode);
+                        if (mt_re == -2)
                         {
-                            int mt_re = new Public_Fuc().QueryTrayMaterialFull(code.Trim(), XLFunctions.LoginAreaCode);
-                            if (mt_re == -2)
-                            {
-                                MessageBox.Show("请求查询服务超时，检查网络状况");
-                                txt_scan.Text = "";
-                                return;
-                            }
-                            else if (mt_re == -1)
-                            {
-                                MessageBox.Show("请求查询服务异常，联系开发人员");
-                                txt_scan.Text = "";
-                                return;
-                            }
-                            else if (mt_re == 1)
-                            {
-                                MessageBox.Show("此托已满，请扫另一托盘");
-                                txt_scan.Text = "";
-                                return;
-                            }
+                            MessageBox.Show("请求查询服务超时，检查网络状况");
+                            txt_scan.Text = "";
+                            return;
+                        }
+                        else if (mt_re == -1)
+                        {
+                            MessageBox.Show("请求查询服务异常，联系开发人员");
+                            txt_scan.Text = "";
+                            return;
+                        }
+                        else if (mt_re == 1)
+                        {
+                            MessageBox.Show("此托已满，请扫另一托盘");
+                            txt_scan.Text = "";
+                            return;
+                        }
 
-                            // The pallet becomes current and the step moves to 1 only after its
-                            // server data has loaded. On failure the scan text is left in place.
-                            bool show_re = show_query_tray(code);
-                            if (show_re)
-                            {
-                                lb_tray_code.Text = code;
-                                m_tray_code = code;
-                                order = 1;
-                            }
-                            else
-                            {
-                                return;//查询异常
-                            }
+                        // The pallet becomes current and the step moves to 1 only after its
+                        // server data has loaded. On failure the scan text is left in place.
+                        bool show_re = show_query_tray(code);
+                        if (show_re)
+                        {
+                            lb_tray_code.Text = code;
+                            m_tray_code = code;
+                            order = 1;
+                        }
+                        else
+                        {
+                            return;//查询异常
                         }
                     }
                 }
