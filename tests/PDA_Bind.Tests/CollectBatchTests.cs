@@ -7,7 +7,7 @@ using Xunit;
 
 namespace PDA_Bind.Tests
 {
-    /// <summary>Menu 2 (manual collection): jobs 6 to 9 of shared/JOBS.md.</summary>
+    /// <summary>Menu 2 (manual collection): Form_Main_Material_Box_Tray_Batch, Form_Main_Box_Batch, Form_Main_Tray_Whole and Form_Main_Change_Num.</summary>
     public class CollectBatchTests
     {
         // batch material 200001: box_count 100, hu_count 2
@@ -47,7 +47,7 @@ namespace PDA_Bind.Tests
             return item.Text + " " + item.SubItems[1].Text;
         }
 
-        /// <summary>Packs two labels (30 + 40) into a box as job 6 leaves it.</summary>
+        /// <summary>Packs two labels (30 + 40) into a box as Form_Main_Material_Box_Tray_Batch leaves it.</summary>
         static void PackBox(Service service, string box)
         {
             Assert.True(service.Proxy.IGetMaterialBox(new[]
@@ -58,7 +58,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job6TrayEndsByItselfAtHuCountBoxes()
+        public void MaterialBoxTrayBatchTrayEndsByItselfAtHuCountBoxes()
         {
             using (Service service = new Service())
             {
@@ -78,7 +78,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job6ReopenedTrayCountsItsBoxesAndIsRefusedWhenFull()
+        public void MaterialBoxTrayBatchReopenedTrayCountsItsBoxesAndIsRefusedWhenFull()
         {
             using (Service service = new Service())
             {
@@ -113,7 +113,7 @@ namespace PDA_Bind.Tests
                 Assert.Equal(typeFails.Concat(new[] { "所填数量大于基数", "数量错误", "上传成功", "上传成功" }), d.Messages);
                 Assert.Equal(100, service.Query(B1, 2).list_mbc.Sum(r => r.num));
 
-                // job 7 on a box packed by job 6
+                // Form_Main_Box_Batch on a box packed by Form_Main_Material_Box_Tray_Batch
                 PackBox(service, B2);
                 d = Open("装箱绑定作业手工", Keys.D2)
                     .Do(f => relay.Fail = type).Scan(B2).Do(f => relay.Fail = null).Scan(B2)
@@ -128,7 +128,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void ATrayWhoseBoxesHoldNoLabelsOpensInJobs6And8()
+        public void ATrayWhoseBoxesHoldNoLabelsOpensInMaterialBoxTrayBatchAndTrayWhole()
         {
             using (Service service = new Service())
             {
@@ -151,7 +151,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job7PacksALabelQuantityAndRefusesABoxFixedToAnotherMaterial()
+        public void BoxBatchPacksALabelQuantityAndRefusesABoxFixedToAnotherMaterial()
         {
             using (Service service = new Service())
             {
@@ -171,7 +171,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job8TrayEndsAtItsBaseOrF4AndAnEndedTrayIsRefused()
+        public void TrayWholeTrayEndsAtItsBaseOrF4AndAnEndedTrayIsRefused()
         {
             using (Service service = new Service())
             {
@@ -192,7 +192,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job9ShowsAndCorrectsTheQuantityOfABoundLabel()
+        public void ChangeNumShowsAndCorrectsTheQuantityOfABoundLabel()
         {
             using (Service service = new Service())
             {

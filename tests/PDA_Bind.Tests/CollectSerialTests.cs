@@ -6,7 +6,7 @@ using Xunit;
 
 namespace PDA_Bind.Tests
 {
-    /// <summary>Jobs 2-5: menu 1 (automatic collection), serial J/E labels.</summary>
+    /// <summary>Menu 1 (automatic collection), serial J/E labels.</summary>
     public class CollectSerialTests
     {
         const string Tray = "T000000001", Tray2 = "T000000002";
@@ -21,7 +21,7 @@ namespace PDA_Bind.Tests
             return new Driver().Key(Keys.D1).Key(job);
         }
 
-        /// <summary>Stores a box as packed before (job 3), as the stand-in would hold it.</summary>
+        /// <summary>Stores a box as packed before by Form_Main_Material_Box_Serial, as the stand-in would hold it.</summary>
         static void Pack(Service service, string box, params string[] labels)
         {
             Assert.True(service.Proxy.IGetMaterialBox(labels.Select(l => new materialBoxCollectBean
@@ -30,14 +30,14 @@ namespace PDA_Bind.Tests
             }).ToArray(), "2100", "admin"));
         }
 
-        /// <summary>Stands Box on Tray with no labels in it, as unbinding its labels (job 10) leaves it.</summary>
+        /// <summary>Stands Box on Tray with no labels in it, as unbinding its labels in Form_Del leaves it.</summary>
         static void EmptyBoxOnTray(Service service)
         {
             Assert.True(service.Proxy.IGetBoxTray(new[] { new boxTrayCollectBean { box_code = Box, tray_code = Tray, material_code = "1000010001", num = 1 } }, "2100", "admin"));
         }
 
         [Fact]
-        public void Job2_TwoFullBoxesFillTheTray_AndTheFullTrayIsRefusedWhenScannedAgain()
+        public void MaterialBoxTraySerial_TwoFullBoxesFillTheTray_AndTheFullTrayIsRefusedWhenScannedAgain()
         {
             using (Service service = new Service())
             {
@@ -54,7 +54,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job2_BoxOfOtherMaterial_NoEndsQuietly_YesMixesAndF4F3UploadBoxesAsMixed()
+        public void MaterialBoxTraySerial_BoxOfOtherMaterial_NoEndsQuietly_YesMixesAndF4F3UploadBoxesAsMixed()
         {
             using (Service service = new Service())
             {
@@ -77,7 +77,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job2_TrayHoldingABoxWithoutLabelsOpens()
+        public void MaterialBoxTraySerial_TrayHoldingABoxWithoutLabelsOpens()
         {
             using (Service service = new Service())
             {
@@ -91,7 +91,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job3_FullBoxUploadsByItself_StaysCompleteWhenScannedAgain_F4EndsAnother()
+        public void MaterialBoxSerial_FullBoxUploadsByItself_StaysCompleteWhenScannedAgain_F4EndsAnother()
         {
             using (Service service = new Service())
             {
@@ -107,7 +107,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Jobs3And2_BoxRescannedAfterItsTypeQueryFailedIsLoadedOnce()
+        public void MaterialBoxSerialAndMaterialBoxTraySerial_BoxRescannedAfterItsTypeQueryFailedIsLoadedOnce()
         {
             using (Service service = new Service())
             using (Relay relay = new Relay(service))
@@ -128,14 +128,14 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job4_PackedBoxesFillTheTray_BoxOnOtherTrayIsRefused_F4EndsAnother()
+        public void BoxTray_PackedBoxesFillTheTray_BoxOnOtherTrayIsRefused_F4EndsAnother()
         {
             using (Service service = new Service())
             {
                 Pack(service, Box, J(1), J(2), J(3));
                 Pack(service, Box2, J(4));
                 Pack(service, Box3, "J2000010000000000001");
-                // Tray2 already holds a label bound by job 5; Box3 holds another material, so it mixes Tray2.
+                // Tray2 already holds a label bound by Form_Main_Material_Tray_Serial; Box3 holds another material, so it mixes Tray2.
                 Assert.True(service.Proxy.IGetMaterialTray(new[] { new materialTrayCollectBean { code = J(5), tray_code = Tray2, material_code = "1000010001", num = 1 } }, "2100", "admin"));
                 Driver d = Open("箱托绑定作业", Keys.D3)
                     .Scan(Tray).Scan(Box).Scan(Box2)
@@ -149,7 +149,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job4_TrayHoldingABoxWithoutLabelsOpens()
+        public void BoxTray_TrayHoldingABoxWithoutLabelsOpens()
         {
             using (Service service = new Service())
             {
@@ -164,7 +164,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job5_SixLabelsFillTheTray_F4EndsAnother()
+        public void MaterialTraySerial_SixLabelsFillTheTray_F4EndsAnother()
         {
             using (Service service = new Service())
             {
@@ -182,7 +182,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job5_BoundAndSplitLabelsAreRefused()
+        public void MaterialTraySerial_BoundAndSplitLabelsAreRefused()
         {
             using (Service service = new Service())
             {
@@ -196,7 +196,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job5_LabelsScannedAfterMixingAreUploadedAsMixed()
+        public void MaterialTraySerial_LabelsScannedAfterMixingAreUploadedAsMixed()
         {
             using (Service service = new Service())
             {
@@ -211,7 +211,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void Job5_TrayHoldingABoxWithoutLabelsOpens()
+        public void MaterialTraySerial_TrayHoldingABoxWithoutLabelsOpens()
         {
             using (Service service = new Service())
             {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace PDA_Bind.Tests
 {
-    /// <summary>Jobs 10-12: unbind (menu 3), replace (menu 4), query and shelf upload (menu 5).</summary>
+    /// <summary>Unbind (menu 3), replace (menu 4), query and shelf upload (menu 5).</summary>
     public class UnbindReplaceQueryTests
     {
         const string J1 = "J1000010000000000001", J2 = "J1000010000000000002", J3 = "J1000010000000000003", J4 = "J1000010000000000004";
