@@ -14,7 +14,7 @@ namespace PDA_Bind
         private System.Windows.Forms.Button bt_change_menu;
         private System.Windows.Forms.Button bt_query_menu;
         private System.Windows.Forms.Button bt_exit;
-        private System.Windows.Forms.Button bt_repalce_menu;
+        private System.Windows.Forms.Button bt_replace_menu;
         private System.Windows.Forms.Button bt_collect__menu_batch;
         private System.Windows.Forms.Label label1;
         /// <summary>
@@ -41,7 +41,7 @@ namespace PDA_Bind
             this.bt_change_menu = new System.Windows.Forms.Button();
             this.bt_query_menu = new System.Windows.Forms.Button();
             this.bt_exit = new System.Windows.Forms.Button();
-            this.bt_repalce_menu = new System.Windows.Forms.Button();
+            this.bt_replace_menu = new System.Windows.Forms.Button();
             this.bt_collect__menu_batch = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.SuspendLayout();
@@ -85,15 +85,15 @@ namespace PDA_Bind
             this.bt_exit.Text = "F9.返回";
             this.bt_exit.Click += new System.EventHandler(this.bt_exit_Click);
             // 
-            // bt_repalce_menu
+            // bt_replace_menu
             // 
-            this.bt_repalce_menu.Enabled = false;
-            this.bt_repalce_menu.Location = new System.Drawing.Point(45, 168);
-            this.bt_repalce_menu.Name = "bt_repalce_menu";
-            this.bt_repalce_menu.Size = new System.Drawing.Size(150, 25);
-            this.bt_repalce_menu.TabIndex = 2;
-            this.bt_repalce_menu.Text = "04.替换作业";
-            this.bt_repalce_menu.Click += new System.EventHandler(this.bt_repalce_menu_Click);
+            this.bt_replace_menu.Enabled = false;
+            this.bt_replace_menu.Location = new System.Drawing.Point(45, 168);
+            this.bt_replace_menu.Name = "bt_replace_menu";
+            this.bt_replace_menu.Size = new System.Drawing.Size(150, 25);
+            this.bt_replace_menu.TabIndex = 2;
+            this.bt_replace_menu.Text = "04.替换作业";
+            this.bt_replace_menu.Click += new System.EventHandler(this.bt_replace_menu_Click);
             // 
             // bt_collect__menu_batch
             // 
@@ -122,7 +122,7 @@ namespace PDA_Bind
             this.ClientSize = new System.Drawing.Size(240, 320);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.bt_exit);
-            this.Controls.Add(this.bt_repalce_menu);
+            this.Controls.Add(this.bt_replace_menu);
             this.Controls.Add(this.bt_query_menu);
             this.Controls.Add(this.bt_change_menu);
             this.Controls.Add(this.bt_collect__menu_batch);
@@ -181,7 +181,7 @@ namespace PDA_Bind
             form.ShowDialog();
         }
 
-        private void bt_repalce_menu_Click(object sender, System.EventArgs e)
+        private void bt_replace_menu_Click(object sender, System.EventArgs e)
         {
             Form_Replace form = new Form_Replace();
             form.ShowDialog();
@@ -266,7 +266,7 @@ namespace PDA_Bind
                 }
                 if (strPermission == "关系替换")
                 {
-                    this.bt_repalce_menu.Enabled = true;
+                    this.bt_replace_menu.Enabled = true;
                 }
             }
         }
@@ -299,7 +299,7 @@ namespace PDA_Bind
                 Form_Change_Menu form = new Form_Change_Menu();
                 form.ShowDialog();
             }
-            else if (Keys.D4 == e.KeyCode && this.bt_repalce_menu.Enabled)
+            else if (Keys.D4 == e.KeyCode && this.bt_replace_menu.Enabled)
             {
                 Form_Replace form = new Form_Replace();
                 form.ShowDialog();

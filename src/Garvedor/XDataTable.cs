@@ -19,7 +19,7 @@ namespace Garvedor
             // Builds the columns from strField, then fills rows from strData. Columns are added
             // one by one, so an exception part-way leaves the earlier columns in the table.
             string FieldName = "";
-            string ColunmType = "";
+            string ColumnType = "";
             string strDataType = "";
             string[] strFields = null;
             string[] strlst = null;
@@ -51,12 +51,12 @@ namespace Garvedor
                 // dataType only matters for number columns, and anything other than "int" there
                 // becomes Double. columnType is compared case-sensitively.
                 strDataType = Convert.ToString(column["dataType"]).ToLower();
-                ColunmType = column["columnType"].ToString();
-                if (ColunmType.Equals("string"))
+                ColumnType = column["columnType"].ToString();
+                if (ColumnType.Equals("string"))
                 {
                     dc.DataType = System.Type.GetType("System.String");
                 }
-                else if (ColunmType.Equals("number"))
+                else if (ColumnType.Equals("number"))
                 {
                     if (strDataType.Equals("int"))
                     {
@@ -67,7 +67,7 @@ namespace Garvedor
                         dc.DataType = System.Type.GetType("System.Double");
                     }
                 }
-                else if (ColunmType.Equals("datetime"))
+                else if (ColumnType.Equals("datetime"))
                 {
                     dc.DataType = System.Type.GetType("System.DateTime");
                 }
