@@ -29,27 +29,27 @@ namespace PDA_Bind
 
         private void bt_material_box_tray_Click(object sender, System.EventArgs e)
         {
-            Form_Main_Material_Box_Tray_Serial Form_Main_Material_Box_Tray_Serial = new Form_Main_Material_Box_Tray_Serial();
+            Form_Main_Material_Box_Tray_Serial form = new Form_Main_Material_Box_Tray_Serial();
             // ShowDialog blocks until the job form closes, so only one job runs at a time and this
             // menu gets focus back afterwards.
-            Form_Main_Material_Box_Tray_Serial.ShowDialog();
+            form.ShowDialog();
         }
         private void bt_material_box_Serial_Click(object sender, System.EventArgs e)
         {
-            Form_Main_Material_Box_Serial Form_Main_Material_Box_Serial = new Form_Main_Material_Box_Serial();
-            Form_Main_Material_Box_Serial.ShowDialog();
+            Form_Main_Material_Box_Serial form = new Form_Main_Material_Box_Serial();
+            form.ShowDialog();
         }
 
         private void bt_box_tray_Click(object sender, System.EventArgs e)
         {
-            Form_Main_Box_Tray Form_Main_Box_Tray = new Form_Main_Box_Tray();
-            Form_Main_Box_Tray.ShowDialog();
+            Form_Main_Box_Tray form = new Form_Main_Box_Tray();
+            form.ShowDialog();
         }
 
         private void bt_material_tray_serial_Click(object sender, System.EventArgs e)
         {
-            Form_Main_Material_Tray_Serial Form_Main_Material_Tray_Serial = new Form_Main_Material_Tray_Serial();
-            Form_Main_Material_Tray_Serial.ShowDialog();
+            Form_Main_Material_Tray_Serial form = new Form_Main_Material_Tray_Serial();
+            form.ShowDialog();
         }
 
         /// <summary>
@@ -65,23 +65,23 @@ namespace PDA_Bind
             }
             else if (Keys.D1 == e.KeyCode && this.bt_material_box_tray.Enabled)
             {
-                Form_Main_Material_Box_Tray_Serial Form_Main_Material_Box_Tray_Serial = new Form_Main_Material_Box_Tray_Serial();
-                Form_Main_Material_Box_Tray_Serial.ShowDialog();
+                Form_Main_Material_Box_Tray_Serial form = new Form_Main_Material_Box_Tray_Serial();
+                form.ShowDialog();
             }
             else if (Keys.D2 == e.KeyCode && this.bt_material_box_Serial.Enabled)
             {
-                Form_Main_Material_Box_Serial Form_Main_Material_Box_Serial = new Form_Main_Material_Box_Serial();
-                Form_Main_Material_Box_Serial.ShowDialog();
+                Form_Main_Material_Box_Serial form = new Form_Main_Material_Box_Serial();
+                form.ShowDialog();
             }
             else if (Keys.D3 == e.KeyCode && this.bt_box_tray.Enabled)
             {
-                Form_Main_Box_Tray Form_Main_Box_Tray = new Form_Main_Box_Tray();
-                Form_Main_Box_Tray.ShowDialog();
+                Form_Main_Box_Tray form = new Form_Main_Box_Tray();
+                form.ShowDialog();
             }
             else if (Keys.D4 == e.KeyCode && this.bt_material_tray_serial.Enabled)
             {
-                Form_Main_Material_Tray_Serial Form_Main_Material_Tray_Serial = new Form_Main_Material_Tray_Serial();
-                Form_Main_Material_Tray_Serial.ShowDialog();
+                Form_Main_Material_Tray_Serial form = new Form_Main_Material_Tray_Serial();
+                form.ShowDialog();
             }
         }
 
