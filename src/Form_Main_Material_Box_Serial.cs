@@ -313,7 +313,6 @@ namespace PDA_Bind
 					}
 
 					// A full box keeps its flag; only a box with room is marked open (0) below.
-					
 					if (materialBoxCollectList != null && materialBoxCollectList.Length == box_num)
 					{
 						return 4;
